@@ -1,0 +1,279 @@
+using RaldaVio.Bridge.Components;
+using RaldaVio.SDK.Managers;
+
+// ReSharper disable once CheckNamespace
+internal class InventoryItemAddresses
+{
+    /// <summary>
+    /// Builds a paged items address in this order: base address, category path, a query filled from
+    /// id, count and position, then an optional description. A category other than Custom or Minted
+    /// adds no path, so the query follows the base address directly.
+    /// </summary>
+    public static string GetItemsAddress(DorranixInventoryItemType aCategory,
+                            int aId,
+                            int aCount,
+                            int aPosition,
+                            string aDescription)
+    {
+        // The base address is read on every call, so the result follows the current
+        // test/production server setting.
+        string caFinalMetaDataPath = BaseImportAddress;
+
+        if (aCategory == DorranixInventoryItemType.Custom)
+        {
+            caFinalMetaDataPath += GetCustomItems;
+        }
+        else if (aCategory == DorranixInventoryItemType.Minted)
+        {
+            caFinalMetaDataPath += GetMintedItems;
+        }
+
+        // The format receives id, count and position as {0}, {1} and {2}. A format that uses any
+        // higher index throws FormatException.
+        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat1(), aId, aCount, aPosition);
+
+        // A null or empty description adds nothing. Any other value is appended exactly as given.
+        if (!string.IsNullOrEmpty(aDescription))
+        {
+            caFinalMetaDataPath += contents.DescriptionParameter1() + aDescription;
+        }
+
+        return caFinalMetaDataPath;
+    }
+
+    /// <summary>
+    /// Same steps as GetItemsAddress, using the second query format and description parameter.
+    /// </summary>
+    public static string GetItemsAddress2(DorranixInventoryItemType aCategory,
+                            int aId,
+                            int aCount,
+                            int aPosition,
+                            string aDescription)
+    {
+        string caFinalMetaDataPath = BaseImportAddress;
+
+        if (aCategory == DorranixInventoryItemType.Custom)
+        {
+            caFinalMetaDataPath += GetCustomItems;
+        }
+        else if (aCategory == DorranixInventoryItemType.Minted)
+        {
+            caFinalMetaDataPath += GetMintedItems;
+        }
+
+        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat2(), aId, aCount, aPosition);
+
+        if (!string.IsNullOrEmpty(aDescription))
+        {
+            caFinalMetaDataPath += contents.DescriptionParameter2() + aDescription;
+        }
+
+        return caFinalMetaDataPath;
+    }
+
+    public static string GetItemsAddress3(DorranixInventoryItemType aCategory,
+                            int aId,
+                            int aCount,
+                            int aPosition,
+                            string aDescription)
+    {
+        string caFinalMetaDataPath = BaseImportAddress;
+
+        if (aCategory == DorranixInventoryItemType.Custom)
+        {
+            caFinalMetaDataPath += GetCustomItems;
+        }
+        else if (aCategory == DorranixInventoryItemType.Minted)
+        {
+            caFinalMetaDataPath += GetMintedItems;
+        }
+
+        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat3(), aId, aCount, aPosition);
+
+        if (!string.IsNullOrEmpty(aDescription))
+        {
+            caFinalMetaDataPath += contents.DescriptionParameter3() + aDescription;
+        }
+
+        return caFinalMetaDataPath;
+    }
+
+    /// <summary>
+    /// The item name goes straight after the category path. A null name adds no text, because
+    /// string concatenation treats null as empty.
+    /// </summary>
+    public static string GetItemAddressByName(DorranixInventoryItemType aCategory, string aItemName)
+    {
+        string caFinalMetaDataPath = BaseImportAddress;
+
+        if (aCategory == DorranixInventoryItemType.Custom)
+        {
+            caFinalMetaDataPath += GetCustomName;
+        }
+        else if (aCategory == DorranixInventoryItemType.Minted)
+        {
+            caFinalMetaDataPath += GetMintedName;
+        }
+
+        caFinalMetaDataPath += aItemName;
+
+        return caFinalMetaDataPath;
+    }
+
+    /// <summary>
+    /// Preview addresses are full format strings with the item name at {0}. They are not prefixed
+    /// with BaseImportAddress. Unknown categories return an empty string, not null.
+    /// </summary>
+    public static string GetPreviewAddress(DorranixInventoryItemType aCategory, string aItemName)
+    {
+        if (aCategory == DorranixInventoryItemType.Custom)
+        {
+            return string.Format(GetCustomPreview, aItemName);
+        }
+
+        if (aCategory == DorranixInventoryItemType.Minted)
+        {
+            return string.Format(GetMintedPreview, aItemName);
+        }
+
+        return string.Empty;
+    }
+
+    public static string GetMintedName
+    {
+        get
+        {
+            return contents.MintedNamePath();
+        }
+    }
+
+    public static string GetMintedItems
+    {
+        get
+        {
+            return contents.MintedItemsPath();
+        }
+    }
+
+    public static string GetCustomItems
+    {
+        get
+        {
+            return contents.CustomItemsPath();
+        }
+    }
+
+    public static string GetCustomName
+    {
+        get
+        {
+            return contents.CustomNamePath();
+        }
+    }
+
+    /// <summary>
+    /// Chooses the test or production base address on every read. Nothing is cached.
+    /// </summary>
+    public static string BaseImportAddress
+    {
+        get
+        {
+            if (!SwitchServersManager.TestServersUsed)
+            {
+                return contents.BaseAddress();
+            }
+            return contents.TestBaseAddress();
+        }
+    }
+
+    public static string GetMintedPreview
+    {
+        get
+        {
+            if (!SwitchServersManager.TestServersUsed)
+            {
+                return contents.MintedPreviewAddress();
+            }
+            return contents.TestMintedPreviewAddress();
+        }
+    }
+
+    public static string GetCustomPreview
+    {
+        get
+        {
+            if (!SwitchServersManager.TestServersUsed)
+            {
+                return contents.CustomPreviewAddress();
+            }
+            return contents.TestCustomPreviewAddress();
+        }
+    }
+
+    /// <summary>
+    /// Same steps as GetItemsAddress, using the fourth query format and description parameter.
+    /// </summary>
+    public static string GetItemsAddress4(DorranixInventoryItemType aCategory, int aId, int aCount, int aPosition, string aDescription)
+    {
+        string caFinalMetaDataPath = BaseImportAddress;
+
+        if (aCategory == DorranixInventoryItemType.Custom)
+        {
+            caFinalMetaDataPath += GetCustomItems;
+        }
+        else if (aCategory == DorranixInventoryItemType.Minted)
+        {
+            caFinalMetaDataPath += GetMintedItems;
+        }
+
+        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat4(), aId, aCount, aPosition);
+
+        if (!string.IsNullOrEmpty(aDescription))
+        {
+            caFinalMetaDataPath += contents.DescriptionParameter4() + aDescription;
+        }
+
+        return caFinalMetaDataPath;
+    }
+
+    /// <summary>
+    /// Same steps as GetItemsAddress, using the fifth query format and description parameter.
+    /// </summary>
+    public static string GetItemsAddress5(DorranixInventoryItemType aCategory, int aId, int aCount, int aPosition, string aDescription)
+    {
+        string caFinalMetaDataPath = BaseImportAddress;
+
+        if (aCategory == DorranixInventoryItemType.Custom)
+        {
+            caFinalMetaDataPath += GetCustomItems;
+        }
+        else if (aCategory == DorranixInventoryItemType.Minted)
+        {
+            caFinalMetaDataPath += GetMintedItems;
+        }
+
+        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat5(), aId, aCount, aPosition);
+
+        if (!string.IsNullOrEmpty(aDescription))
+        {
+            caFinalMetaDataPath += contents.DescriptionParameter5() + aDescription;
+        }
+
+        return caFinalMetaDataPath;
+    }
+
+    public static string GetPreviewAddressAlt(DorranixInventoryItemType aCategory, string aItemName)
+    {
+        if (aCategory == DorranixInventoryItemType.Custom)
+        {
+            return string.Format(GetCustomPreview, aItemName);
+        }
+
+        if (aCategory == DorranixInventoryItemType.Minted)
+        {
+            return string.Format(GetMintedPreview, aItemName);
+        }
+
+        return string.Empty;
+    }
+}

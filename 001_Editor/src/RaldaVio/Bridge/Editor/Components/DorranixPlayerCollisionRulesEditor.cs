@@ -1,0 +1,28 @@
+using RaldaVio.Bridge.Components;
+using UnityEditor;
+using UnityEngine;
+
+namespace RaldaVio.Bridge.Editor.Components
+{
+	[CustomEditor(typeof(DorranixPlayerCollisionRules))]
+	public class DorranixPlayerCollisionRulesEditor : DorranixPlayerRulesEditorBase<DorranixPlayerCollisionRules>
+	{
+		public override void OnInspectorGUI()
+		{
+            WriteHeader();
+			_show = Foldout("DisableCollisionArea", _show);
+			// The toggle result goes through the setter on every draw, even when unchanged.
+			_target.SetDisableCollisionState(EditorGUILayout.Toggle("DisablePlayerCollision", _target.DisableCollision));
+			// Turning the toggle off hides the areas but keeps them.
+			if(_target.DisableCollision)
+				DrawAreas("DisableCollisionAreas", _target.Areas);
+			EditorGUILayout.EndVertical();
+			base.OnInspectorGUI();
+		}
+
+		private void UpdateCollision(int index, Vector3 pos, Vector3 size)
+		{
+			_target.Areas[index] = new Area(pos, size);
+		}
+	}
+}

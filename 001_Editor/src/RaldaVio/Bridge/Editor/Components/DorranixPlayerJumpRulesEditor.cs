@@ -1,0 +1,74 @@
+using RaldaVio.Bridge.Components;
+using UnityEditor;
+using UnityEngine;
+
+namespace RaldaVio.Bridge.Editor.Components
+{
+    [CustomEditor(typeof(DorranixPlayerJumpRules))]
+    public class DorranixPlayerJumpRulesEditor : DorranixPlayerRulesEditorBase<DorranixPlayerJumpRules>
+    { 
+        
+        private void DrawAreas(string data, System.Collections.Generic.List<DorranixPlayerJumpRules.JumpArea> value)
+        {
+            EditorGUILayout.LabelField(data, EditorStyles.miniBoldLabel);
+           
+            
+            for (var i = 0; i < value.Count; i++)
+            {
+                EditorGUILayout.BeginVertical(EditorTexts.BoxStyle());
+                
+                var c = value[i];
+                
+
+                c.Area.Pos = EditorGUILayout.Vector3Field(EditorTexts.Position(), c.Area.Pos);
+                // Sizes go through Area.ClampSize before they are stored, so typed values outside
+                // its range never reach the zone.
+                c.Area.Size = Area.ClampSize(EditorGUILayout.Vector3Field(EditorTexts.Size(), c.Area.Size));
+                // Each zone's two jump strengths are limited to 0 through 1000, the same range as
+                // the global sliders.
+                c.NonXRJump = InspectorFields.Slider(EditorTexts.NonXRJump(), c.NonXRJump, 0, 1000);
+                c.XRJump = InspectorFields.Slider(EditorTexts.XRJump(), c.XRJump, 0, 1000);
+                
+                // Store the edited copy back at index i, since edits to c alone are not guaranteed
+                // to reach the list.
+                value[i] = c;
+
+                Remove(i, () => value.RemoveAt(i));
+                
+                EditorGUILayout.EndVertical();
+                
+                GUILayout.Space(5);
+            }
+
+            InspectorFields.Insert(() => value.Add(DorranixPlayerJumpRules.JumpArea.Default())); 
+        }
+
+        public override void OnInspectorGUI()
+        {
+            Scene(EditorTexts.SceneTitle());  
+            
+            _show = Foldout(EditorTexts.AreasFoldout(), _show);
+            _target.SetGlobalNonXRJump(
+                InspectorFields.Slider(EditorTexts.GlobalNonXRJump(), _target.GlobalNonXRJump, 0.0f, 1000.0f));
+            _target.SetGlobalXRJump(
+                InspectorFields.Slider(EditorTexts.GlobalXRJump(), _target.GlobalXRJump, 0.0f, 1000.0f));
+            
+            GUILayout.Space(5);
+            
+            DrawAreas(EditorTexts.Areas(), _target.Areas);
+            EditorGUILayout.EndVertical(); 
+
+            base.OnInspectorGUI();
+        }
+
+        /// <summary>
+        /// Replaces only position and size; the zone's two jump strengths are copied from the
+        /// current entry.
+        /// </summary>
+        private void SetArea(int index, Vector3 pos, Vector3 size)
+        {
+            var area = _target.Areas[index];
+            _target.Areas[index] = new DorranixPlayerJumpRules.JumpArea(pos, size, area.NonXRJump, area.XRJump);
+        }
+    }
+}

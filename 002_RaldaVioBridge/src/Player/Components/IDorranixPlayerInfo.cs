@@ -1,0 +1,7 @@
+namespace RaldaVio.Bridge.Player.Components
+{
+    public interface IDorranixPlayerInfo
+    {
+        void SetPlayerTagDisableState(bool isDisabled);
+    }
+}
