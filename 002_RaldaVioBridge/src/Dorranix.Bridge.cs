@@ -2,6 +2,7 @@ using RaldaVio.Bridge.Environment;
 using RaldaVio.Bridge.LocalStorage;
 using RaldaVio.Bridge.Network;
 using RaldaVio.Bridge.Player;
+using RaldaVio.ComponentAPI;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -24,6 +25,7 @@ namespace RaldaVio.Bridge
         protected IDorranixNetwork _network = null;
         protected IDorranixEnvironment _environment = null;
         protected IDorranixWorldsLocalStorage _localStorage = null;
+        protected IDorranixComponentsFactory _componentsFactory = null;
 
         protected static bool HasInstance => _instance != null;
 
@@ -94,6 +96,23 @@ namespace RaldaVio.Bridge
                 }
 
                 return localStorage;
+            }
+        }
+
+        public static IDorranixComponentsFactory ComponentsFactory
+        {
+            get
+            {
+                if (!HasInstance) return null;
+
+                var componentsFactory = _instance._componentsFactory;
+                if (componentsFactory == null)
+                {
+                    DorranixBridgeDebug.LogError("[Bridge] components factory was not found");
+                    return null;
+                }
+
+                return componentsFactory;
             }
         }
     }

@@ -1,4 +1,3 @@
-using ComponentAPI.Types;
 using RaldaVio.ComponentAPI;
 using TMPro;
 using UnityEngine;

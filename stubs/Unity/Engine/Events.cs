@@ -1,0 +1,51 @@
+// Stand-in for UnityEngine.Events: UnityEvent keeps persistent (editor-wired) and runtime listeners and calls both.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    public enum UnityEventCallState { Off, EditorAndRuntime, RuntimeOnly }
+
+    [Serializable]
+    public abstract partial class UnityEventBase
+    {
+        internal readonly List<(Delegate call, UnityEventCallState state)> _persistent = new List<(Delegate, UnityEventCallState)>();
+        private protected readonly List<Delegate> _runtime = new List<Delegate>();
+
+        public int GetPersistentEventCount() => _persistent.Count;
+        public Object GetPersistentTarget(int index) => _persistent[index].call.Target as Object;
+        public string GetPersistentMethodName(int index) => _persistent[index].call.Method.Name;
+        public void SetPersistentListenerState(int index, UnityEventCallState state) => _persistent[index] = (_persistent[index].call, state);
+        public void RemoveAllListeners() => _runtime.Clear();
+
+        internal void AddPersistent(Delegate call) => _persistent.Add((call, UnityEventCallState.RuntimeOnly));
+        internal void RemovePersistent(int index) => _persistent.RemoveAt(index);
+
+        private protected void InvokeAll(params object[] args)
+        {
+            var calls = _persistent.Where(p => p.state != UnityEventCallState.Off).Select(p => p.call).Concat(_runtime).ToList();
+            foreach (var call in calls) call.DynamicInvoke(args);
+        }
+    }
+
+    [Serializable]
+    public partial class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) => _runtime.Add(call);
+        public void RemoveListener(UnityAction call) => _runtime.Remove(call);
+        public void Invoke() => InvokeAll();
+    }
+
+    [Serializable]
+    public partial class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call) => _runtime.Add(call);
+        public void RemoveListener(UnityAction<T0> call) => _runtime.Remove(call);
+        public void Invoke(T0 arg0) => InvokeAll(arg0);
+    }
+}
