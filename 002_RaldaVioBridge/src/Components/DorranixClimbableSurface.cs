@@ -10,5 +10,16 @@ namespace RaldaVio.Bridge.Components
 	public class DorranixClimbableSurface : DorranixControlComponent
 	{
 		private IDorranixClimbableSurface _climbableSurface;
+
+		private void Start()
+		{
+			_climbableSurface = DorranixBridge.ComponentsFactory?.CreateComponent(ComponentType.CLIMBABLE_SURFACE, this) as IDorranixClimbableSurface;
+			_climbableSurface?.Initialize(gameObject);
+		}
+
+		private void OnDestroy()
+		{
+			_climbableSurface?.Clear();
+		}
 	}
 }

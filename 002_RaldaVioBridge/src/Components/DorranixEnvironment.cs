@@ -24,6 +24,12 @@ namespace RaldaVio.Bridge.Components
         [SerializeField, ColorUsage(false, true)] private Color _ambientEquatorColor = Color.white;
         [SerializeField, ColorUsage(false, true)] private Color _ambientGroundColor = Color.white;
 
+        private void Awake()
+        {
+            if (_setOnAwake)
+                ApplyEnvironment();
+        }
+
         /// <summary>
         /// UpdateEnvironment always runs last, even when every apply flag is off. With all flags on
         /// and no environment service, one call logs four errors.

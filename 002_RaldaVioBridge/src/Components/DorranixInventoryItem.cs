@@ -30,5 +30,16 @@ namespace RaldaVio.Bridge.Components
         /// Getter-only with no initializer, so the base always returns 0 unless overridden.
         /// </summary>
         public virtual int Category { get; }
+
+        private void Start()
+        {
+            _inventoryItem = DorranixBridge.ComponentsFactory?.CreateComponent(ComponentType.INVENTORY_ITEM, this) as IDorranixInventoryItem;
+            _inventoryItem?.Initialize(Id, BundleId, Category, ItemType, Width, Height, CanBeGrabbed, NeedToSync);
+        }
+
+        private void OnDestroy()
+        {
+            _inventoryItem?.Clear();
+        }
     }
 }

@@ -183,8 +183,20 @@ namespace RaldaVio.Bridge.Components
 			TryGetComponent(out _inputField);
 		}
 
+		private void Start()
+		{
+			_keyboard = DorranixBridge.ComponentsFactory?.CreateComponent(ComponentType.KEYBOARD, this) as IDorranixKeyboard;
+			_keyboard?.Initialize(_inputField, GetSettings());
+		}
+
+		private void OnDestroy()
+		{
+			_keyboard?.Clear();
+		}
+
 		private void ApplyRuntimeSettings()
 		{
+			_keyboard?.ApplySettings(GetSettings());
 		}
 
 		/// <summary>

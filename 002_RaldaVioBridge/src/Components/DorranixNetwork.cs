@@ -15,8 +15,33 @@ namespace RaldaVio.Bridge.Components
         public UnityEvent JoinedToGameSession;
         public UnityEvent LeaveFromGameSession;
 
+        private IDorranixNetwork _network;
+
         public ConnectionStatus Status => DorranixBridge.Network?.Status ?? ConnectionStatus.DISCONNECTED;
         public bool IsConnected => DorranixBridge.Network?.IsConnected ?? false;
         public bool IsHost => DorranixBridge.Network?.IsHost ?? false;
+
+        private void Start()
+        {
+            _network = DorranixBridge.Network;
+            if (_network == null)
+                return;
+
+            _network.OnConnected += Connected.Invoke;
+            _network.OnDisconnected += Disconnected.Invoke;
+            _network.OnJoinedToGameSession += JoinedToGameSession.Invoke;
+            _network.OnLeaveFromGameSession += LeaveFromGameSession.Invoke;
+        }
+
+        private void OnDestroy()
+        {
+            if (_network == null)
+                return;
+
+            _network.OnConnected -= Connected.Invoke;
+            _network.OnDisconnected -= Disconnected.Invoke;
+            _network.OnJoinedToGameSession -= JoinedToGameSession.Invoke;
+            _network.OnLeaveFromGameSession -= LeaveFromGameSession.Invoke;
+        }
     }
 }

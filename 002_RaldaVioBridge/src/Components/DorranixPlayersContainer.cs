@@ -12,11 +12,13 @@ namespace RaldaVio.Bridge.Components
     public class DorranixPlayersContainer : MonoBehaviour
     {
         /// <summary>
-        /// Nothing in this class raises these events.
+        /// Raised from the bridge container's matching events between Start and OnDestroy.
         /// </summary>
         public UnityEvent<IDorranixPlayer> LocalPlayerAdded;
         public UnityEvent<IDorranixPlayer> PlayerAdded;
         public UnityEvent<IDorranixPlayer> PlayerRemoved;
+
+        private IDorranixPlayersContainer _container;
 
         public int PlayersCount => DorranixBridge.PlayersContainer?.PlayersCount ?? 0;
         public IDorranixPlayer LocalPlayer => DorranixBridge.PlayersContainer?.LocalPlayer;
@@ -30,6 +32,27 @@ namespace RaldaVio.Bridge.Components
         public IDorranixPlayer GetPlayerByNickname(string nickname)
         {
             return DorranixBridge.PlayersContainer?.GetPlayerByNickName(nickname);
+        }
+
+        private void Start()
+        {
+            _container = DorranixBridge.PlayersContainer;
+            if (_container == null)
+                return;
+
+            _container.OnLocalPlayerAdded += LocalPlayerAdded.Invoke;
+            _container.OnPlayerAdded += PlayerAdded.Invoke;
+            _container.OnPlayerRemoved += PlayerRemoved.Invoke;
+        }
+
+        private void OnDestroy()
+        {
+            if (_container == null)
+                return;
+
+            _container.OnLocalPlayerAdded -= LocalPlayerAdded.Invoke;
+            _container.OnPlayerAdded -= PlayerAdded.Invoke;
+            _container.OnPlayerRemoved -= PlayerRemoved.Invoke;
         }
     }
 }

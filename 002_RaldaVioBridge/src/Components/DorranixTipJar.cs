@@ -11,5 +11,16 @@ namespace RaldaVio.Bridge.Components
         /// </summary>
         public float Width = 0.3f;
         public float Height = 0.4f;
+
+        private void Start()
+        {
+            _tipJar = DorranixBridge.ComponentsFactory?.CreateComponent(ComponentType.TIP_JAR, this) as IDorranixTipJar;
+            _tipJar?.Initialize(Width, Height);
+        }
+
+        private void OnDestroy()
+        {
+            _tipJar?.Clear();
+        }
     }
 }

@@ -58,6 +58,38 @@ namespace RaldaVio.Bridge.Components
 			_audioSettings = audioSettings;
 		}
 
+		private void Start()
+		{
+			_videoPlayer = DorranixBridge.ComponentsFactory?.CreateComponent(ComponentType.VIDEO_PLAYER, this) as IDorranixVideoPlayer;
+			if (_videoPlayer == null)
+			{
+				return;
+			}
+
+			_videoPlayer.OnEventReceived += ReceiveEvent;
+			_videoPlayer.Initialize(_link, _autoPlay, _loop, _volume, _useNativeControls, _enableAdditionalRenderTargets, _additionalRenderTargets, _enableAdditionalAudioSources, _additionalAudioSources);
+			if (_audioSettings != null)
+			{
+				_audioSettings.ConnectVideoPlayer(_videoPlayer);
+			}
+		}
+
+		private void OnDestroy()
+		{
+			if (_videoPlayer == null)
+			{
+				return;
+			}
+
+			_videoPlayer.OnEventReceived -= ReceiveEvent;
+			_videoPlayer.Clear();
+		}
+
+		private void ReceiveEvent(DorranixVideoEvent videoEvent)
+		{
+			OnEventReceived?.Invoke(videoEvent);
+		}
+
 		public void SetAndPrepareLink(string link)
 		{
 			_videoPlayer?.SetLinkAndPrepare(link);

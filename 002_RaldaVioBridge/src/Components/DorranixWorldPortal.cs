@@ -152,6 +152,9 @@ namespace RaldaVio.Bridge.Components
 		
 		private void Start()
 		{
+			_worldPortal = DorranixBridge.ComponentsFactory?.CreateComponent(ComponentType.WORLD_PORTAL, this) as IDorranixWorldPortal;
+			_worldPortal?.Initialize(_worldId, _isPortalHidden);
+
 			_container = DorranixBridge.PlayersContainer;
 			if (_container == null)
 			{
@@ -175,6 +178,7 @@ namespace RaldaVio.Bridge.Components
 
 		private void OnDestroy()
 		{
+			_worldPortal?.Clear();
 			if (_container != null)
 			{
 				_container.OnLocalPlayerAdded -= OnLocalPlayerAdded;

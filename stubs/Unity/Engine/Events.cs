@@ -49,3 +49,15 @@ namespace UnityEngine.Events
         public void Invoke(T0 arg0) => InvokeAll(arg0);
     }
 }
+
+namespace UnityEditor.Events
+{
+    using UnityEngine.Events;
+
+    /// <summary>How an editor wires a persistent listener, as the inspector does when a creator picks one.</summary>
+    public static partial class UnityEventTools
+    {
+        public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) => unityEvent.AddPersistent(call);
+        public static void AddPersistentListener<T0>(UnityEvent<T0> unityEvent, UnityAction<T0> call) => unityEvent.AddPersistent(call);
+    }
+}
