@@ -8,6 +8,7 @@ public static class Program
     {
         RuntimeDemo.Run();
         EditorDemo.Run();
+        WindowDemo.Run();
         ServerDemo.Run();
     }
 }

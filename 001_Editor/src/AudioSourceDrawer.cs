@@ -1,3 +1,4 @@
+using PemibjgzHEPKQPsVVM;
 using UnityEditor;
 using UnityEngine;
 

@@ -13,7 +13,7 @@ public class DorranixRenderTargetEditor : PropertyDrawer
 		EditorGUI.BeginProperty(position, label, property);
 		
 		SerializedProperty serializedProperty = property.FindPropertyRelative(nameof(DorranixRenderTarget.Renderer));
-		SerializedProperty selectedMaterialIndex = property.FindPropertyRelative(nameof(DorranixRenderTarget.SelectedMaterialIndex));
+		SerializedProperty selectedMaterialIndex = property.FindPropertyRelative(nameof(DorranixRenderTarget.MaterialIndex));
 		
 		EditorGUILayout.BeginHorizontal();
 		{

@@ -1,11 +1,8 @@
 using System;
-using RaldaVio.Bridge.Attributes;
 using RaldaVio.Bridge.Components;
 using RaldaVio.Bridge.Editor.Components;
-using RaldaVio.Bridge.Editor.Components.CustomFields;
 using PemibjgzHEPKQPsVVM;
 using UnityEditor;
-using UnityEditor.SceneManagement;
 using UnityEngine;
 using UnityEngine.Rendering;
 

@@ -16,7 +16,7 @@ namespace RaldaVio.Bridge.Editor.Components
         protected bool _show = true;
 
         /// <summary>
-        /// Styles loaded in <c>InitializeStyles</c> for consistent editor UI.
+        /// Styles loaded in <c>Init</c> for consistent editor UI.
         /// </summary>
         protected GUIStyle _sectionStyle;
         protected GUIStyle _tableHeaderStyle;
@@ -42,7 +42,7 @@ namespace RaldaVio.Bridge.Editor.Components
         /// <summary>
         /// Loads the GUI styles required by the editor.
         /// </summary>
-        protected override void InitializeStyles()
+        protected override void Init()
         {
             // Both styles are created together, so the null check on _sectionStyle alone decides
             // whether either is built.
@@ -185,7 +185,7 @@ namespace RaldaVio.Bridge.Editor.Components
 
             for (int i = 0; i < list.Count; i++)
             {
-                EditorGUILayout.BeginVertical(Lang.BackGroundAll);
+                EditorGUILayout.BeginVertical(contents.SectionBoxStyle());
 
                 var area = list[i];
                 area.Pos = EditorGUILayout.Vector3Field(Lang.Pos, area.Pos);

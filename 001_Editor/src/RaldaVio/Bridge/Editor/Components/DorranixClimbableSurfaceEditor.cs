@@ -1,7 +1,6 @@
 using RaldaVio.Bridge;
 using RaldaVio.Bridge.Components;
 using RaldaVio.Bridge.Editor.Components;
-using RaldaVio.Helpers;
 using UnityEditor;
 using UnityEngine;
 
@@ -25,7 +24,7 @@ namespace RaldaVio.Bridge.Editor.Components
 
         protected override void Init()
         {
-            SetBackgroundColor(Color.darkBlue);
+            SetColoredHeaderStyle(Color.darkBlue);
         }
 
         public void Unsubscribe()

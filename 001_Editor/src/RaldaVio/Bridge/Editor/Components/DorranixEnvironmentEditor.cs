@@ -1,7 +1,7 @@
+using PemibjgzHEPKQPsVVM;
 using RaldaVio.Bridge;
 using RaldaVio.Bridge.Components;
 using RaldaVio.Common.Response;
-using RaldaVio.Helpers;
 using UnityEditor;
 using UnityEngine;
 
@@ -46,7 +46,7 @@ namespace RaldaVio.Bridge.Editor.Components
 
         protected override void Init()
         {
-            SetBackgroundColor(Color.darkBlue);
+            SetColoredHeaderStyle(Color.darkBlue);
         }
 
         public override void OnInspectorGUI()
@@ -54,7 +54,7 @@ namespace RaldaVio.Bridge.Editor.Components
             // Update pulls in the current component values before drawing; ApplyModifiedProperties
             // at the end writes edits back and records undo.
             serializedObject.Update();
-            AddSpaceFromEditorKey(aa.ý.т());
+            DrawColoredHeader(aa.ý.т());
             EditorGUILayout.Space();
             EditorGUILayout.PropertyField(_setOnAwake);
             EditorGUILayout.Space();
@@ -83,19 +83,19 @@ namespace RaldaVio.Bridge.Editor.Components
 
                 switch (prop)
                 {
-                    case Bridge.Components.AmbientMode.Flat:
-                        // Flat mode exposes only the intensity; the single light colour is shown
-                        // only in Custom mode.
+                    case Bridge.Components.AmbientMode.Skybox:
+                        // Skybox mode exposes only the intensity; the single light colour is shown
+                        // only in Color mode.
                         EditorGUILayout.PropertyField(_ambientIntensity);
                         break;
-                    case Bridge.Components.AmbientMode.Trilight:
+                    case Bridge.Components.AmbientMode.Gradient:
                         {
                             EditorGUILayout.PropertyField(_ambientSkyColor);
                             EditorGUILayout.PropertyField(_ambientEquatorColor);
                             EditorGUILayout.PropertyField(_ambientGroundColor);
                         }
                         break;
-                    case Bridge.Components.AmbientMode.Custom:
+                    case Bridge.Components.AmbientMode.Color:
                         {
                             EditorGUILayout.PropertyField(_ambientLightColor);
                         }

@@ -5,7 +5,8 @@ using UnityEngine;
 namespace RaldaVio.Bridge.Editor.Components
 {
     /// <summary>
-    /// This editor only looks up the keyboard's serialized properties and picks the header colour.
+    /// This editor looks up the keyboard's serialized properties, picks the header colour and draws
+    /// the properties, which the keyboard hides from the default inspector.
     /// </summary>
     [CustomEditor(typeof(DorranixKeyboard))]
     public class DorranixKeyboardEditor : DorranixCustomEditor<DorranixKeyboard>
@@ -37,9 +38,24 @@ namespace RaldaVio.Bridge.Editor.Components
             _attachTransform = serializedObject.FindProperty(nameof(_attachTransform));
         }
 
-        protected override void WriteHeader()
+        protected override void Init()
 		{
-            CustomHeader(Color.darkBlue);
+            SetColoredHeaderStyle(Color.darkBlue);
 		}
+
+        public override void OnInspectorGUI()
+        {
+            DrawColoredHeader("Parameters");
+            EditorGUILayout.PropertyField(_inputField);
+            EditorGUILayout.PropertyField(_isHidden);
+            EditorGUILayout.PropertyField(_duplicatedInput);
+            EditorGUILayout.PropertyField(_canAttach);
+            EditorGUILayout.PropertyField(_activateImmediately);
+            EditorGUILayout.PropertyField(_deactivateImmediately);
+            EditorGUILayout.PropertyField(_offsetPosition);
+            EditorGUILayout.PropertyField(_offsetRotation);
+            EditorGUILayout.PropertyField(_attachTransform);
+            serializedObject.ApplyModifiedProperties();
+        }
     }
 }

@@ -22,20 +22,20 @@ namespace RaldaVio.Bridge.Editor.Components
 		public override void OnEnable()
 		{
 			base.OnEnable();
-			_connected = base.serializedObject.FindProperty(nameof(_connected));
-			_disconnected = base.serializedObject.FindProperty(nameof(_disconnected));
-			_joinedToGameSession = base.serializedObject.FindProperty(nameof(_joinedToGameSession));
-			_leaveFromGameSession = base.serializedObject.FindProperty(nameof(_leaveFromGameSession));
+			_connected = base.serializedObject.FindProperty(nameof(DorranixNetwork.Connected));
+			_disconnected = base.serializedObject.FindProperty(nameof(DorranixNetwork.Disconnected));
+			_joinedToGameSession = base.serializedObject.FindProperty(nameof(DorranixNetwork.JoinedToGameSession));
+			_leaveFromGameSession = base.serializedObject.FindProperty(nameof(DorranixNetwork.LeaveFromGameSession));
 		}
 
-		protected override void WriteHeader()
+		protected override void Init()
 		{
-			CustomHeader(Color.darkBlue);
+			SetColoredHeaderStyle(Color.darkBlue);
 		}
 
 		public override void OnInspectorGUI()
 		{
-			WriteHeader();
+			DrawColoredHeader(string.Empty);
 			EditorGUILayout.PropertyField(_connected);
 			EditorGUILayout.PropertyField(_disconnected);
 			EditorGUILayout.PropertyField(_joinedToGameSession);

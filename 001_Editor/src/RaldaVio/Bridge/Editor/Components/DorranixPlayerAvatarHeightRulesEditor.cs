@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using PemibjgzHEPKQPsVVM;
 using RaldaVio.Bridge.Components;
-using RaldaVio.Bridge.Editor.Components.CustomFields;
 using UnityEditor;
-using UnityEditor.SceneManagement;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -35,21 +33,21 @@ namespace RaldaVio.Bridge.Editor.Components
 
                 areas[i] = area;
 
-                â(i, () => areas.RemoveAt(i));
+                DrawNegatorEditL(i, () => areas.RemoveAt(i));
 
                 EditorGUILayout.EndVertical();
 
                 GUILayout.Space(5);
             }
 
-            到.Х(() => areas.Add(DorranixPlayerAvatarHeightRules.AvatarHeightArea.Default()));
+            EditorGuiHelpers.DrawAddButton(() => areas.Add(DorranixPlayerAvatarHeightRules.AvatarHeightArea.Default()));
         }
 
         public override void OnInspectorGUI()
         {
-            て(aa.ý.ч());
+            DrawColoredHeader(aa.ý.ч());
 
-            _show = か(aa.ý.É(), _show);
+            _show = DrawBeginSection(aa.ý.É(), _show);
 
             _target.SetGlobalApplyHeight(
                 EditorGUILayout.Toggle(aa.ý.Ν(), _target.GlobalApplyHeight));
@@ -68,6 +66,11 @@ namespace RaldaVio.Bridge.Editor.Components
             EditorGUILayout.EndVertical();
 
             base.OnInspectorGUI();
+        }
+
+        protected override void DrawGizmo(SceneView view)
+        {
+            DrawArea(_target.Areas, Color.green, aa.ý.É(), SetArea);
         }
 
         /// <summary>

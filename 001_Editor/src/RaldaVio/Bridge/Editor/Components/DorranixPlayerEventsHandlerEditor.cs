@@ -16,23 +16,23 @@ namespace RaldaVio.Bridge.Editor.Components
 		public override void OnEnable()
         {
             base.OnEnable();
-			_readyToPlay = serializedObject.FindProperty(nameof(_readyToPlay));
-			_started = serializedObject.FindProperty(nameof(_started));
-			_firstFrameReady = serializedObject.FindProperty(nameof(_firstFrameReady));
-			_finishedPlaying = serializedObject.FindProperty(nameof(_finishedPlaying));
-            _closing = serializedObject.FindProperty(nameof(_closing));
-			_error = serializedObject.FindProperty(nameof(_error));
-			_startedSeeking = serializedObject.FindProperty(nameof(_startedSeeking));
-			_finishedSeeking = serializedObject.FindProperty(nameof(_finishedSeeking));
-			_startedBuffering = serializedObject.FindProperty(nameof(_startedBuffering));
-			_finishedBuffering = serializedObject.FindProperty(nameof(_finishedBuffering));
-			_paused = serializedObject.FindProperty(nameof(_paused));
-			_unpaused = serializedObject.FindProperty(nameof(_unpaused));
+			_readyToPlay = serializedObject.FindProperty(nameof(DorranixVideoEventsHandler.ReadyToPlay));
+			_started = serializedObject.FindProperty(nameof(DorranixVideoEventsHandler.Started));
+			_firstFrameReady = serializedObject.FindProperty(nameof(DorranixVideoEventsHandler.FirstFrameReady));
+			_finishedPlaying = serializedObject.FindProperty(nameof(DorranixVideoEventsHandler.FinishedPlaying));
+            _closing = serializedObject.FindProperty(nameof(DorranixVideoEventsHandler.Closing));
+			_error = serializedObject.FindProperty(nameof(DorranixVideoEventsHandler.Error));
+			_startedSeeking = serializedObject.FindProperty(nameof(DorranixVideoEventsHandler.StartedSeeking));
+			_finishedSeeking = serializedObject.FindProperty(nameof(DorranixVideoEventsHandler.FinishedSeeking));
+			_startedBuffering = serializedObject.FindProperty(nameof(DorranixVideoEventsHandler.StartedBuffering));
+			_finishedBuffering = serializedObject.FindProperty(nameof(DorranixVideoEventsHandler.FinishedBuffering));
+			_paused = serializedObject.FindProperty(nameof(DorranixVideoEventsHandler.Paused));
+			_unpaused = serializedObject.FindProperty(nameof(DorranixVideoEventsHandler.Unpaused));
 		}
 
-        protected override void WriteHeader()
+        protected override void Init()
 		{
-            CustomHeader(Color.darkBlue);
+            SetColoredHeaderStyle(Color.darkBlue);
 		}
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace RaldaVio.Bridge.Editor.Components
         /// </summary>
         public override void OnInspectorGUI()
         {
-            WriteHeader();
+            DrawColoredHeader(string.Empty);
             EditorGUILayout.PropertyField(_readyToPlay);
 			EditorGUILayout.PropertyField(_started);
 			EditorGUILayout.PropertyField(_firstFrameReady);

@@ -9,14 +9,19 @@ namespace RaldaVio.Bridge.Editor.Components
 	{
 		public override void OnInspectorGUI()
 		{
-			WriteHeader();
-			_show = Foldout("DisableFlyModeArea", _show);
+			DrawColoredHeader(string.Empty);
+			_show = DrawBeginSection("DisableFlyModeArea", _show);
 			_target.SetDisableFlyModeState(EditorGUILayout.Toggle("DisableFlyMode", _target.DisableFlyMode));
 			// Areas are drawn only while fly mode is disabled; the list itself is left intact.
 			if(_target.DisableFlyMode)
-				DrawAreas("DisableFlyModeAreas", _target.Areas);
+				DrawAreasTable("DisableFlyModeAreas", _target.Areas);
 			EditorGUILayout.EndVertical();
 			base.OnInspectorGUI();
+        }
+
+        protected override void DrawGizmo(SceneView view)
+        {
+            DrawArea(_target.Areas, Color.green, "DisableFlyModeArea", UpdateFly);
         }
 
         private void UpdateFly(int idx, Vector3 pos, Vector3 size)

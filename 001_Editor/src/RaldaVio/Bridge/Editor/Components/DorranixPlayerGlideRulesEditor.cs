@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using RaldaVio.Bridge.Components;
-using RaldaVio.Bridge.Editor.Components.CustomFields;
 using PemibjgzHEPKQPsVVM;
 using UnityEditor;
-using UnityEditor.SceneManagement;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -26,25 +24,25 @@ namespace RaldaVio.Bridge.Editor.Components
                 area.Area.Pos = EditorGUILayout.Vector3Field(aa.ý.ア(), area.Area.Pos);
                 area.Area.Size = Area.ClampSize(EditorGUILayout.Vector3Field(aa.ý.现(), area.Area.Size));
                 // Speed is kept between 0 and 1000.
-                area.Speed = 到.М(aa.ý.キ(), area.Speed, 0, 1000);
+                area.Speed = DorranixGUICommon.PercentSlider(aa.ý.キ(), area.Speed, 0, 1000);
 
                 areas[i] = area;
 
-                â(i, () => areas.RemoveAt(i));
+                DrawNegatorEditL(i, () => areas.RemoveAt(i));
 
                 EditorGUILayout.EndVertical();
 
                 GUILayout.Space(5);
             }
 
-            到.Х(() => areas.Add(DorranixPlayerGlideRules.GlideArea.Default()));
+            EditorGuiHelpers.DrawAddButton(() => areas.Add(DorranixPlayerGlideRules.GlideArea.Default()));
         }
 
         public override void OnInspectorGUI()
         {
-            て(aa.ý.工());
+            DrawColoredHeader(aa.ý.工());
 
-            _show = か(aa.ý.Ö(), _show);
+            _show = DrawBeginSection(aa.ý.Ö(), _show);
 
             _target.SetDisableGlideState(
                 EditorGUILayout.Toggle(aa.ý.하(), _target.DisableGlide));
@@ -52,7 +50,7 @@ namespace RaldaVio.Bridge.Editor.Components
             // Global speed is editable only while glide is on; its stored value stays unchanged
             // while hidden.
             if (!_target.DisableGlide)
-                _target.SetGlobalSpeed(到.М(aa.ý.同(), _target.GlobalSpeed, 0, 1000));
+                _target.SetGlobalSpeed(DorranixGUICommon.PercentSlider(aa.ý.同(), _target.GlobalSpeed, 0, 1000));
 
             GUILayout.Space(5);
 
@@ -62,6 +60,11 @@ namespace RaldaVio.Bridge.Editor.Components
             EditorGUILayout.EndVertical();
 
             base.OnInspectorGUI();
+        }
+
+        protected override void DrawGizmo(SceneView view)
+        {
+            DrawArea(_target.Areas, Color.green, aa.ý.Ö(), SetArea);
         }
 
         /// <summary>

@@ -11,11 +11,11 @@ namespace RaldaVio.Bridge.Editor.Components
 	{
 		public override void OnInspectorGUI()
 		{
-			WriteHeader();
-			_show = Foldout("GravityArea", _show);
+			DrawColoredHeader(string.Empty);
+			_show = DrawBeginSection("GravityArea", _show);
 			// Both global values take the same 0 and 1000 arguments as the per-area fields below.
-			_target.SetGlobalNonXRGravity(TranslateString.EditorGUI("GlobalNonXRGravity", _target.GlobalNonXRGravity, 0, 1000));
-			_target.SetGlobalXRGravity(TranslateString.EditorGUI("GlobalXRGravity", _target.GlobalXRGravity, 0, 1000));
+			_target.SetGlobalNonXRGravity(DorranixGUICommon.PercentSlider("GlobalNonXRGravity", _target.GlobalNonXRGravity, 0, 1000));
+			_target.SetGlobalXRGravity(DorranixGUICommon.PercentSlider("GlobalXRGravity", _target.GlobalXRGravity, 0, 1000));
 			GUILayout.Space(5);
 			// Unlike the collision and fly rules, gravity areas are always shown.
 			DrawAreas("GravityAreas", _target.Areas);
@@ -31,17 +31,17 @@ namespace RaldaVio.Bridge.Editor.Components
 			EditorGUILayout.LabelField(name, EditorStyles.miniBoldLabel);
 			for (var i = 0; i < areas.Count; i++)
 			{
-				EditorGUILayout.BeginVertical(DorranixEditorStyles.CreateBoxGroup());
+				EditorGUILayout.BeginVertical(contents.SectionBoxStyle());
 				var area = areas[i];
 				area.Area.Pos = EditorGUILayout.Vector3Field("Position", area.Area.Pos);
 				area.Area.Size = Area.ClampSize(EditorGUILayout.Vector3Field("Size", area.Area.Size));
-				area.NonXRGravity = TranslateString.EditorGUI("NonXRGravity", area.NonXRGravity, 0, 1000);
-				area.XRGravity = TranslateString.EditorGUI("XRGravity", area.XRGravity, 0, 1000);
+				area.NonXRGravity = DorranixGUICommon.PercentSlider("NonXRGravity", area.NonXRGravity, 0, 1000);
+				area.XRGravity = DorranixGUICommon.PercentSlider("XRGravity", area.XRGravity, 0, 1000);
 				// Store the edited value back in the list; for a value type, the assignments above
 				// change only the local copy.
 				areas[i] = area;
 
-				DeleteButton(i, () =>
+				DrawNegatorEditL(i, () =>
 				{
 					areas.RemoveAt(i);
 				});
@@ -51,8 +51,13 @@ namespace RaldaVio.Bridge.Editor.Components
 				GUILayout.Space(5);
 			}
 
-			TranslateString.ButtonWithoutLabel(() => areas.Add(GravityArea.Default()));
+			EditorGuiHelpers.DrawAddButton(() => areas.Add(GravityArea.Default()));
 		}
+
+        protected override void DrawGizmo(SceneView view)
+        {
+            DrawArea(_target.Areas, Color.green, "GravityArea", UpdateArea);
+        }
 
         private void UpdateArea(int index, Vector3 pos, Vector3 size)
         {

@@ -15,7 +15,7 @@ namespace RaldaVio.Bridge.Editor.Components
             
             for (var i = 0; i < value.Count; i++)
             {
-                EditorGUILayout.BeginVertical(EditorTexts.BoxStyle());
+                EditorGUILayout.BeginVertical(contents.SectionBoxStyle());
                 
                 var c = value[i];
                 
@@ -26,32 +26,32 @@ namespace RaldaVio.Bridge.Editor.Components
                 c.Area.Size = Area.ClampSize(EditorGUILayout.Vector3Field(EditorTexts.Size(), c.Area.Size));
                 // Each zone's two jump strengths are limited to 0 through 1000, the same range as
                 // the global sliders.
-                c.NonXRJump = InspectorFields.Slider(EditorTexts.NonXRJump(), c.NonXRJump, 0, 1000);
-                c.XRJump = InspectorFields.Slider(EditorTexts.XRJump(), c.XRJump, 0, 1000);
+                c.NonXRJump = DorranixGUICommon.PercentSlider(EditorTexts.NonXRJump(), c.NonXRJump, 0, 1000);
+                c.XRJump = DorranixGUICommon.PercentSlider(EditorTexts.XRJump(), c.XRJump, 0, 1000);
                 
                 // Store the edited copy back at index i, since edits to c alone are not guaranteed
                 // to reach the list.
                 value[i] = c;
 
-                Remove(i, () => value.RemoveAt(i));
+                DrawNegatorEditL(i, () => value.RemoveAt(i));
                 
                 EditorGUILayout.EndVertical();
                 
                 GUILayout.Space(5);
             }
 
-            InspectorFields.Insert(() => value.Add(DorranixPlayerJumpRules.JumpArea.Default())); 
+            EditorGuiHelpers.DrawAddButton(() => value.Add(DorranixPlayerJumpRules.JumpArea.Default())); 
         }
 
         public override void OnInspectorGUI()
         {
-            Scene(EditorTexts.SceneTitle());  
+            DrawColoredHeader(EditorTexts.SceneTitle());  
             
-            _show = Foldout(EditorTexts.AreasFoldout(), _show);
+            _show = DrawBeginSection(EditorTexts.AreasFoldout(), _show);
             _target.SetGlobalNonXRJump(
-                InspectorFields.Slider(EditorTexts.GlobalNonXRJump(), _target.GlobalNonXRJump, 0.0f, 1000.0f));
+                DorranixGUICommon.PercentSlider(EditorTexts.GlobalNonXRJump(), _target.GlobalNonXRJump, 0.0f, 1000.0f));
             _target.SetGlobalXRJump(
-                InspectorFields.Slider(EditorTexts.GlobalXRJump(), _target.GlobalXRJump, 0.0f, 1000.0f));
+                DorranixGUICommon.PercentSlider(EditorTexts.GlobalXRJump(), _target.GlobalXRJump, 0.0f, 1000.0f));
             
             GUILayout.Space(5);
             
@@ -59,6 +59,11 @@ namespace RaldaVio.Bridge.Editor.Components
             EditorGUILayout.EndVertical(); 
 
             base.OnInspectorGUI();
+        }
+
+        protected override void DrawGizmo(SceneView view)
+        {
+            DrawArea(_target.Areas, Color.green, EditorTexts.AreasFoldout(), SetArea);
         }
 
         /// <summary>

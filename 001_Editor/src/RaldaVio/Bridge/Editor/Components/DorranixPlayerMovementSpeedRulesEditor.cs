@@ -1,9 +1,5 @@
 using UnityEditor;
 using UnityEngine;
-using RaldaVio.Bridge.Builds;
-using RaldaVio.Common;
-using RaldaVio.Helpers;
-using RaldaVio.SDK.Editor.Windows;
 using RaldaVio.Bridge.Components;
 
 namespace RaldaVio.Bridge.Editor.Components {
@@ -16,9 +12,9 @@ namespace RaldaVio.Bridge.Editor.Components {
         DorranixPlayerRulesEditorBase<DorranixPlayerMovementSpeedRules> {
 
         public override void OnInspectorGUI() {
-            ShowHeader("Movement Speed");
+            DrawColoredHeader("Movement Speed");
             // The foldout state is kept in _show so it survives inspector redraws.
-            _show = ShowFoldout("Areas", _show);
+            _show = DrawBeginSection("Areas", _show);
 
             // The setters run on every inspector pass with the slider result, so the target is
             // written even when nothing changed.
@@ -55,7 +51,7 @@ namespace RaldaVio.Bridge.Editor.Components {
             for (var i = 0; i < areas.Count; ++i) {
                 var area = areas[i];
 
-                EditorGUILayout.BeginVertical(Box());
+                EditorGUILayout.BeginVertical(contents.SectionBoxStyle());
                 area.Area.Pos = EditorGUILayout.Vector3Field("AreaPos", area.Area.Pos);
                 area.Area.Size = Area.ClampSize(EditorGUILayout.Vector3Field("AreaSize", area.Area.Size));
                 area.NonXRSpeed = EditorGUILayout.Slider("Non-XR Speed", area.NonXRSpeed,
@@ -68,13 +64,18 @@ namespace RaldaVio.Bridge.Editor.Components {
                 // would otherwise be lost.
                 areas[i] = area;
 
-                AddRemoveListValue(i, () => { areas.RemoveAt(i); });
+                DrawNegatorEditL(i, () => { areas.RemoveAt(i); });
 
                 EditorGUILayout.EndVertical();
                 GUILayout.Space(5f);
             }
 
-            AddAddListValue(AddArea);
+            EditorGuiHelpers.DrawAddButton(AddArea);
+        }
+
+        protected override void DrawGizmo(SceneView view)
+        {
+            DrawArea(_target.Areas, Color.green, "Areas", SetArea);
         }
 
         private void SetArea(int i, Vector3 pos, Vector3 size)

@@ -1,7 +1,6 @@
 using PemibjgzHEPKQPsVVM;
 using RaldaVio.Bridge.Components;
 using UnityEditor;
-using UnityEditor.SceneManagement;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -12,20 +11,25 @@ namespace RaldaVio.Bridge.Editor.Components
     {
         public override void OnInspectorGUI()
         {
-            て(aa.ý.ο());
+            DrawColoredHeader(aa.ý.ο());
 
-            _show = か(aa.ý.В(), _show);
+            _show = DrawBeginSection(aa.ý.В(), _show);
 
             _target.SetDisablePlayerTagState(
                 EditorGUILayout.Toggle(aa.ý.í(), _target.DisableTag));
 
             // The area list is shown only while tags are disabled.
             if (_target.DisableTag)
-                ε(aa.ý.ニ(), _target.Areas);
+                DrawAreasTable(aa.ý.ニ(), _target.Areas);
 
             EditorGUILayout.EndVertical();
 
             base.OnInspectorGUI();
+        }
+
+        protected override void DrawGizmo(SceneView view)
+        {
+            DrawArea(_target.Areas, Color.green, aa.ý.В(), SetArea);
         }
 
         /// <summary>

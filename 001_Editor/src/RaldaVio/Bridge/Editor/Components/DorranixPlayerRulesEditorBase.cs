@@ -8,12 +8,12 @@ namespace RaldaVio.Bridge.Editor.Components
         where T: MonoBehaviour
     {
         /// <summary>
-        /// Player-rule editors pass dark green to Handles before the shared area handles are drawn.
+        /// Player-rule editors set a dark green header before the shared area styles are loaded.
         /// </summary>
-        protected override void DrawHandles()
+        protected override void Init()
         {
-            Handles(Color.darkGreen);
-            base.DrawHandles();
+            SetColoredHeaderStyle(Color.darkGreen);
+            base.Init();
         }
     }
 }

@@ -1,6 +1,3 @@
-using RaldaVio.Common;
-using RaldaVio.Common.Items;
-using RaldaVio.SDK.Editor.Windows;
 using UnityEditor;
 using UnityEngine;
 using RaldaVio.Bridge.Components;
@@ -23,11 +20,11 @@ namespace RaldaVio.Bridge.Editor.Components {
             _teleportDone = serializedObject.FindProperty("_teleportDone");
         }
 
-        protected override void ResetGuiColor() =>
-            SetColor(Color.darkBlue);
+        protected override void Init() =>
+            SetColoredHeaderStyle(Color.darkBlue);
 
         public override void OnInspectorGUI() {
-            ShowHeader("Parameters");
+            DrawColoredHeader("Parameters");
 
             EditorGUILayout.PropertyField(_teleportPosition);
             EditorGUILayout.PropertyField(_teleportRotation);

@@ -1,9 +1,5 @@
 using UnityEditor;
 using UnityEngine;
-using RaldaVio.Bridge.Builds;
-using RaldaVio.Common;
-using RaldaVio.Helpers;
-using RaldaVio.SDK.Editor.Windows;
 using RaldaVio.Bridge.Components;
 
 namespace RaldaVio.Bridge.Editor.Components {
@@ -16,8 +12,8 @@ namespace RaldaVio.Bridge.Editor.Components {
         DorranixPlayerRulesEditorBase<DorranixPlayerTeleportationRules> {
 
         public override void OnInspectorGUI() {
-            ShowHeader("Teleportation");
-            _show = ShowFoldout("Areas", _show);
+            DrawColoredHeader("Teleportation");
+            _show = DrawBeginSection("Areas", _show);
 
             _target.SetDisableTeleportationState(
                 EditorGUILayout.Toggle("Disable Trigger", _target.DisableTeleportation));
@@ -58,7 +54,7 @@ namespace RaldaVio.Bridge.Editor.Components {
             for (var i = 0; i < areas.Count; ++i) {
                 var area = areas[i];
 
-                EditorGUILayout.BeginVertical(Box());
+                EditorGUILayout.BeginVertical(contents.SectionBoxStyle());
                 area.Area.Pos = EditorGUILayout.Vector3Field("AreaPos", area.Area.Pos);
                 area.Area.Size = Area.ClampSize(EditorGUILayout.Vector3Field("AreaSize", area.Area.Size));
                 // Reading areas[i] gives the same values as area here, because area was read from
@@ -72,13 +68,18 @@ namespace RaldaVio.Bridge.Editor.Components {
                 // would otherwise be lost.
                 areas[i] = area;
 
-                AddRemoveListValue(i, () => { areas.RemoveAt(i); });
+                DrawNegatorEditL(i, () => { areas.RemoveAt(i); });
 
                 EditorGUILayout.EndVertical();
                 GUILayout.Space(5f);
             }
 
-            AddAddListValue(AddArea);
+            EditorGuiHelpers.DrawAddButton(AddArea);
+        }
+
+        protected override void DrawGizmo(SceneView view)
+        {
+            DrawArea(_target.Areas, Color.green, "Areas", SetArea);
         }
 
         private void SetArea(int i, Vector3 pos, Vector3 size)

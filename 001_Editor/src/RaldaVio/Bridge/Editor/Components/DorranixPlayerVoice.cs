@@ -13,20 +13,20 @@ namespace RaldaVio.Bridge.Editor.Components
 		public override void OnEnable()
 		{
 			base.OnEnable();
-			// nameof ties each property path to the field name, so renaming a field breaks the
-			// build instead of making FindProperty return null.
-			_amplify = serializedObject.FindProperty(nameof(DorranixPlayerVoiceAmplifier._amplify));
-			_amplifyDistance = serializedObject.FindProperty(nameof(DorranixPlayerVoiceAmplifier._amplifyDistance));
+			// nameof takes this editor's own fields, which share the component's field names; a
+			// mismatch makes FindProperty return null.
+			_amplify = serializedObject.FindProperty(nameof(_amplify));
+			_amplifyDistance = serializedObject.FindProperty(nameof(_amplifyDistance));
 		}
 
-		protected override void DrawTitle()
+		protected override void Init()
 		{
-			DrawTitle(Color.darkBlue);
+			SetColoredHeaderStyle(Color.darkBlue);
 		}
 
 		public override void OnInspectorGUI()
 		{
-			Title();
+			DrawColoredHeader(string.Empty);
 
 			EditorGUILayout.PropertyField(_amplify);
 
@@ -51,17 +51,17 @@ namespace RaldaVio.Bridge.Editor.Components
 		public override void OnEnable()
 		{
 			base.OnEnable();
-			_voiceLevel = serializedObject.FindProperty(nameof(DorranixPlayerVoiceLevel._voiceLevel));
+			_voiceLevel = serializedObject.FindProperty(nameof(_voiceLevel));
 		}
 
-		protected override void DrawTitle()
+		protected override void Init()
 		{
-			DrawTitle(Color.darkBlue);
+			SetColoredHeaderStyle(Color.darkBlue);
 		}
 
 		public override void OnInspectorGUI()
 		{
-			Title();
+			DrawColoredHeader(string.Empty);
 			EditorGUILayout.PropertyField(_voiceLevel);
 			serializedObject.ApplyModifiedProperties();
 		}

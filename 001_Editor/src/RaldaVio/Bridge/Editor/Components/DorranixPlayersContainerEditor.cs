@@ -1,9 +1,3 @@
-using EditorUtilities;
-using RaldaVio.Bridge.Builds;
-using RaldaVio.Common;
-using RaldaVio.Common.StaticLogger;
-using RaldaVio.Helpers;
-using RaldaVio.SDK.Editor.Windows;
 using RaldaVio.Bridge.Components;
 using UnityEditor;
 using UnityEngine;
@@ -30,11 +24,11 @@ namespace RaldaVio.Bridge.Editor.Components {
             _playerRemoved = serializedObject.FindProperty(nameof(DorranixPlayersContainer.PlayerRemoved));
         }
 
-        protected override void ResetGuiColor() =>
-            SetColor(Color.darkBlue);
+        protected override void Init() =>
+            SetColoredHeaderStyle(Color.darkBlue);
 
         public override void OnInspectorGUI() {
-            ShowHeader("Events");
+            DrawColoredHeader("Events");
 
             EditorGUILayout.PropertyField(_localPlayerAdded);
             EditorGUILayout.PropertyField(_playerAdded);

@@ -3,7 +3,6 @@ namespace RaldaVio.Bridge.Editor.Components
     using RaldaVio.Bridge.Components;
     using UnityEditor;
     using UnityEngine;
-    using Helpers.ExtensionMethods;
     using RaldaVio.Bridge.ExternalFunctions;
 
     [CustomEditor(typeof(DorranixTriggerAction))]
@@ -29,9 +28,9 @@ namespace RaldaVio.Bridge.Editor.Components
                 _target.OnTrigerExitEvents = new DorranixTriggerEventContainer();
         }
 
-        protected override void SetupTitleColor()
+        protected override void Init()
         {
-            SetTitleColor(Color.darkBlue);
+            SetColoredHeaderStyle(Color.darkBlue);
         }
 
         private void Arrangement()
@@ -57,7 +56,7 @@ namespace RaldaVio.Bridge.Editor.Components
         {
             Arrangement();
 
-            DrawTitle(Scripts.DorranixTriggerActionTitle);
+            DrawColoredHeader(Scripts.DorranixTriggerActionTitle);
             GUILayout.Label(Scripts.EventAction._events2, EditorStyles.boldLabel);
 
             EditorGUILayout.BeginVertical(DorranixStyles.GetBoxContainerStyle());

@@ -35,37 +35,37 @@ namespace RaldaVio.Bridge.Editor.Components
         {
             base.OnEnable();
 
-            // Names come from nameof on the target's fields, so a renamed field keeps its lookup
-            // in step. A string that matched no field would make FindProperty return null.
-            _useDefaultAudioSettings = serializedObject.FindProperty(nameof(_target._useDefaultAudioSettings));
-            _positionalAudio = serializedObject.FindProperty(nameof(_target._positionalAudio));
-            _bypassEffects = serializedObject.FindProperty(nameof(_target._bypassEffects));
-            _bypassReverbZones = serializedObject.FindProperty(nameof(_target._bypassReverbZones));
+            // Names come from nameof on this editor's fields, which share the target's field names.
+            // A name that matched no field would make FindProperty return null.
+            _useDefaultAudioSettings = serializedObject.FindProperty(nameof(_useDefaultAudioSettings));
+            _positionalAudio = serializedObject.FindProperty(nameof(_positionalAudio));
+            _bypassEffects = serializedObject.FindProperty(nameof(_bypassEffects));
+            _bypassReverbZones = serializedObject.FindProperty(nameof(_bypassReverbZones));
 
-            _priority = serializedObject.FindProperty(nameof(_target._priority));
-            _pitch = serializedObject.FindProperty(nameof(_target._pitch));
-            _stereoPan = serializedObject.FindProperty(nameof(_target._stereoPan));
-            _spatialBlend = serializedObject.FindProperty(nameof(_target._spatialBlend));
-            _reverbZoneMix = serializedObject.FindProperty(nameof(_target._reverbZoneMix));
-            _dopplerLevel = serializedObject.FindProperty(nameof(_target._dopplerLevel));
-            _spread = serializedObject.FindProperty(nameof(_target._spread));
-            _volumeRolloff = serializedObject.FindProperty(nameof(_target._volumeRolloff));
-            _customRolloffCurve = serializedObject.FindProperty(nameof(_target._customRolloffCurve));
-            _minDistance = serializedObject.FindProperty(nameof(_target._minDistance));
-            _maxDistance = serializedObject.FindProperty(nameof(_target._maxDistance));
+            _priority = serializedObject.FindProperty(nameof(_priority));
+            _pitch = serializedObject.FindProperty(nameof(_pitch));
+            _stereoPan = serializedObject.FindProperty(nameof(_stereoPan));
+            _spatialBlend = serializedObject.FindProperty(nameof(_spatialBlend));
+            _reverbZoneMix = serializedObject.FindProperty(nameof(_reverbZoneMix));
+            _dopplerLevel = serializedObject.FindProperty(nameof(_dopplerLevel));
+            _spread = serializedObject.FindProperty(nameof(_spread));
+            _volumeRolloff = serializedObject.FindProperty(nameof(_volumeRolloff));
+            _customRolloffCurve = serializedObject.FindProperty(nameof(_customRolloffCurve));
+            _minDistance = serializedObject.FindProperty(nameof(_minDistance));
+            _maxDistance = serializedObject.FindProperty(nameof(_maxDistance));
         }
 
 
-        protected override void DrawTitle()
+        protected override void Init()
         {
-            DrawTitle(Color.darkBlue);
+            SetColoredHeaderStyle(Color.darkBlue);
         }
 
         public override void OnInspectorGUI()
         {
             // The header is the type name with the prefix removed, giving
             // "VideoPlayerAudioSettings".
-            DrawHeader(nameof(DorranixVideoPlayerAudioSettings).Replace("Dorranix", ""));
+            DrawColoredHeader(nameof(DorranixVideoPlayerAudioSettings).Replace("Dorranix", ""));
 
             EditorGUILayout.PropertyField(_useDefaultAudioSettings);
             // This reads the value the field above just wrote, so ticking the box hides the custom

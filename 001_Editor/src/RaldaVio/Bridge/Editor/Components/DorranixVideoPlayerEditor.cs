@@ -1,5 +1,4 @@
 using RaldaVio.Bridge.Components;
-using RaldaVio.SDK;
 using UnityEditor;
 using UnityEngine;
 using Application = UnityEngine.Device.Application;
@@ -25,9 +24,58 @@ namespace RaldaVio.Bridge.Editor.Components
         private SerializedProperty _additionalAudioSources;
         private DorranixVideoPlayerAudioSettings _audioSettings;
 
-        protected override void DrawTitle()
+        /// <summary>
+        /// Looks up the player's serialized fields and connects the audio settings found on the
+        /// same GameObject.
+        /// </summary>
+        public override void OnEnable()
         {
-            DrawTitle(Color.darkBlue);
+            base.OnEnable();
+            _onEventReceived = serializedObject.FindProperty(nameof(DorranixVideoPlayer.OnEventReceived));
+            _link = serializedObject.FindProperty(nameof(_link));
+            _autoPlay = serializedObject.FindProperty(nameof(_autoPlay));
+            _loop = serializedObject.FindProperty(nameof(_loop));
+            _volume = serializedObject.FindProperty(nameof(_volume));
+            _useNativeControls = serializedObject.FindProperty(nameof(_useNativeControls));
+            _enableAdditionalRenderTargets = serializedObject.FindProperty(nameof(_enableAdditionalRenderTargets));
+            _additionalRenderTargets = serializedObject.FindProperty(nameof(_additionalRenderTargets));
+            _enableAdditionalAudioSources = serializedObject.FindProperty(nameof(_enableAdditionalAudioSources));
+            _additionalAudioSources = serializedObject.FindProperty(nameof(_additionalAudioSources));
+
+            if (TryGetAudioSettings(out _audioSettings))
+            {
+                _target.ConnectAudioSettings(_audioSettings);
+            }
+        }
+
+        protected override void Init()
+        {
+            SetColoredHeaderStyle(Color.darkBlue);
+        }
+
+        /// <summary>
+        /// Each list is shown only while its enable toggle is on.
+        /// </summary>
+        public override void OnInspectorGUI()
+        {
+            DrawColoredHeader("Video Player");
+            EditorGUILayout.PropertyField(_link);
+            EditorGUILayout.PropertyField(_autoPlay);
+            EditorGUILayout.PropertyField(_loop);
+            EditorGUILayout.PropertyField(_volume);
+            EditorGUILayout.PropertyField(_useNativeControls);
+            EditorGUILayout.PropertyField(_enableAdditionalRenderTargets);
+            if (_enableAdditionalRenderTargets.boolValue)
+            {
+                EditorGUILayout.PropertyField(_additionalRenderTargets);
+            }
+            EditorGUILayout.PropertyField(_enableAdditionalAudioSources);
+            if (_enableAdditionalAudioSources.boolValue)
+            {
+                EditorGUILayout.PropertyField(_additionalAudioSources);
+            }
+            EditorGUILayout.PropertyField(_onEventReceived);
+            serializedObject.ApplyModifiedProperties();
         }
 
 

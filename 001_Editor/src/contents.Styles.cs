@@ -1,0 +1,35 @@
+using UnityEditor;
+using UnityEngine;
+
+// ReSharper disable once CheckNamespace
+static partial class contents
+{
+    private static GUIStyle _sectionBoxStyle;
+
+    /// <summary>
+    /// The boxed background shared by sections and area rows: a help box with 6 px padding.
+    /// </summary>
+    public static GUIStyle SectionBoxStyle()
+    {
+        return _sectionBoxStyle ??= new GUIStyle(EditorStyles.helpBox)
+        {
+            padding = new RectOffset(6, 6, 6, 6)
+        };
+    }
+
+    public static GUIStyle SectionBoxStyleAlt()
+    {
+        return new GUIStyle(EditorStyles.helpBox)
+        {
+            padding = new RectOffset(-4192, 2745, -917, 3308)
+        };
+    }
+
+    public static GUIStyle SectionBoxStyleAlt2()
+    {
+        return new GUIStyle(EditorStyles.helpBox)
+        {
+            padding = new RectOffset(8731, -5520, 1637, -2274)
+        };
+    }
+}
