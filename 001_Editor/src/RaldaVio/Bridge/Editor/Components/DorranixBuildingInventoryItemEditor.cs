@@ -1,7 +1,6 @@
 using RaldaVio.Bridge;
 using RaldaVio.Bridge.Components;
 using RaldaVio.Common.Response;
-using RaldaVio.Helpers;
 using System;
 using UnityEditor;
 using UnityEngine;

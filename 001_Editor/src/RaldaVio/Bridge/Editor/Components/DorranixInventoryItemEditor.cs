@@ -1,7 +1,7 @@
 using RaldaVio.Bridge;
 using RaldaVio.Bridge.Components;
 using RaldaVio.Common.Response;
-using RaldaVio.Helpers;
+using PemibjgzHEPKQPsVVM;
 using UnityEditor;
 using UnityEngine;
 
@@ -30,7 +30,7 @@ namespace RaldaVio.Bridge.Editor.Components
 
         protected override void Init()
         {
-            SetBackgroundColor(Color.darkBlue);
+            SetColoredHeaderStyle(Color.darkBlue);
         }
 
         /// <summary>
@@ -64,10 +64,10 @@ namespace RaldaVio.Bridge.Editor.Components
         {
             switch (response.Status)
             {
-                case ResponseStatus.ERROR:
-                    Debug.LogError($"{aa.ý.ち()}{response?.Error?.GetMessage()}");
+                case ResponseStatus.FAILED:
+                    Debug.LogError($"{aa.ý.ち()}{response?.Error?.GetLogMessage()}");
                     break;
-                case ResponseStatus.SUCCESS:
+                case ResponseStatus.SUCCESSFUL:
                     if (_previewTexture != null)
                         DestroyImmediate(_previewTexture);
                     _previewTexture = new Texture2D(1, 1);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using RaldaVio.Bridge.Components;
-using RaldaVio.Bridge.Editor.Managers;
 using RaldaVio.Common.Response;
 using RaldaVio.SDK.Controllers;
 using RaldaVio.SDK.Editor;
@@ -44,7 +43,7 @@ namespace RaldaVio.Bridge.Editor.Components
 		private string _previewId;
 		private bool _itemsIsLoading;
 		private bool _hasMorePages;
-		private Pagination _paginationData;
+		private PagedDataObject _paginationData;
 		
 		private Action<DorranixInventoryItemType, string, string, string, string> _selection;
 		
@@ -68,7 +67,7 @@ namespace RaldaVio.Bridge.Editor.Components
 		{
 			// Without tabs the user cannot switch type, so the listing is forced to avatars.
 			if (!showTabs)
-				itemType = DorranixInventoryItemType.Avatar;
+				itemType = DorranixInventoryItemType.Custom;
 			_selectedCategory = categoryId;
 			_selectedType = itemType;
 			_itemId = selectedItemId;
@@ -135,11 +134,11 @@ namespace RaldaVio.Bridge.Editor.Components
 			_tabButtons?.Clear();
 			_tabButtons?.Add(new CUIToolkitButton(container,ResourcesText.Avatar, () =>
 			{
-				HandleCategoryChanged(DorranixInventoryItemType.Avatar);
+				HandleCategoryChanged(DorranixInventoryItemType.Custom);
 			}));
 			_tabButtons?.Add(new CUIToolkitButton(container,ResourcesText.Stage, () =>
 			{
-				HandleCategoryChanged(DorranixInventoryItemType.Stage);
+				HandleCategoryChanged(DorranixInventoryItemType.Minted);
 			}));
 		}
 
@@ -246,8 +245,8 @@ namespace RaldaVio.Bridge.Editor.Components
 					
 					switch (_selectedType)
 					{
-						case DorranixInventoryItemType.Avatar:
-							var avatars = response.LoadAs<Avatars>();
+						case DorranixInventoryItemType.Custom:
+							var avatars = response.LoadAs<DataObject>();
 							_paginationData = avatars;
 							foreach (var element in avatars.ListItems)
 							{
@@ -256,8 +255,8 @@ namespace RaldaVio.Bridge.Editor.Components
 								_uploadedItemsContainer.Add(uploadedItem.AddToRoot(_itemTemplate));
 							}
 							break;
-						case DorranixInventoryItemType.Stage:
-							var stages = response.LoadAs<Stages>();
+						case DorranixInventoryItemType.Minted:
+							var stages = response.LoadAs<AvatarDataObject>();
 							_paginationData = stages;
 							foreach (var element in stages.ListItems)
 							{
@@ -339,24 +338,24 @@ namespace RaldaVio.Bridge.Editor.Components
 			private VisualElement _itemSelected;
 			private VisualElement _isCompanion;
 			private DorranixInventoryItemType _type;
-			private InventoryItem _item;
+			private DorranixItem _item;
 			private string _previewId;
 			private string _bundleId;
 			private bool _isSelected;
 			private Action<string, string, string, string> _onSelectedCallback;
 
-			public UploadedItem(StageItem stage, Action<string, string, string, string> action)
+			public UploadedItem(DorranixAvatarItem stage, Action<string, string, string, string> action)
 			{
-				_type = DorranixInventoryItemType.Stage;
+				_type = DorranixInventoryItemType.Minted;
 				_item = stage;
 				_previewId = stage.PreviewId;
 				_bundleId = stage.BundleId.ToString();
 				_onSelectedCallback = action;
 			}
 
-			public UploadedItem(InventoryItem avatar, Action<string, string, string, string> action)
+			public UploadedItem(DorranixItem avatar, Action<string, string, string, string> action)
 			{
-				_type = DorranixInventoryItemType.Avatar;
+				_type = DorranixInventoryItemType.Custom;
 				_item = avatar;
 				// An avatar uses its own Id as both the preview id and the bundle id.
 				_previewId = avatar.Id;

@@ -83,17 +83,17 @@ namespace RaldaVio.Bridge.Editor.Components
 
         private void OnTipJarResponse(ResponseObject response)
         {
-            // Statuses other than OK and Error are ignored and leave the loading flag unchanged.
+            // Statuses other than SUCCESSFUL and FAILED are ignored and leave the loading flag unchanged.
             var request = (ResponseStatus)response;
 
             switch (request)
             {
-                case ResponseStatus.OK:
+                case ResponseStatus.SUCCESSFUL:
                     // Success here chains to the info request, so loading stays set until that
                     // reply arrives.
                     RequestTipJarInfo();
                     break;
-                case ResponseStatus.Error:
+                case ResponseStatus.FAILED:
                     _infoIsLoading = false;
                     _validationError = response.Error.Title;
                     Repaint();
@@ -113,11 +113,11 @@ namespace RaldaVio.Bridge.Editor.Components
 
             switch (request)
             {
-                case ResponseStatus.OK:
+                case ResponseStatus.SUCCESSFUL:
                     _tipJarUsage = response.LoadAs<TipJarUsage>();
                     Refresh();
                     break;
-                case ResponseStatus.Error:
+                case ResponseStatus.FAILED:
                     // On error the usage is reset to an empty object, so later validation never
                     // uses older server data.
                     _tipJarUsage = new TipJarUsage();
@@ -128,9 +128,9 @@ namespace RaldaVio.Bridge.Editor.Components
             }
         }
 
-        protected override void DrawTitle()
+        protected override void Init()
         {
-            DrawTitle(Color.darkBlue);
+            SetColoredHeaderStyle(Color.darkBlue);
         }
     }
 }

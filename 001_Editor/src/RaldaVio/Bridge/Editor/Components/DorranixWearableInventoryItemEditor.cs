@@ -1,5 +1,4 @@
 using RaldaVio.Bridge.Components;
-using RaldaVio.Helpers;
 using UnityEditor;
 using UnityEngine;
 
@@ -13,7 +12,7 @@ namespace RaldaVio.Bridge.Editor.Components
             base.OnEnable();
 
             // Runs once each time the inspector is enabled, after the base setup.
-            DrawDorranixFormat();
+            InitializeItem();
         }
     }
 }

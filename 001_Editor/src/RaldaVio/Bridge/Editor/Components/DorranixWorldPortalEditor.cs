@@ -20,13 +20,13 @@ namespace RaldaVio.Bridge.Editor.Components
 
         private void drawAreasSettings()
         {
-            _show = drawFoldoutHeader("Area Transition", _show);
+            _show = DrawBeginSection("Area Transition", _show);
             _target.SetAreaTransitionState(EditorGUILayout.Toggle("Enable area transition", _target.IsAreaTransitionEnabled));
 
             if (_target.IsAreaTransitionEnabled)
             {
                 EditorGUILayout.HelpBox("Area transition is active; the areas below act as portal triggers.", MessageType.Info);
-                drawAreasList("Areas", _target.Areas, new Func<Area>(getDefaultArea));
+                DrawAreasTable("Areas", _target.Areas, new Func<Area>(getDefaultArea));
             }
 
             drawWorldPortalUi();
@@ -96,10 +96,10 @@ namespace RaldaVio.Bridge.Editor.Components
             _previewTexture = null;
         }
 
-        protected override void drawAreasHandles()
+        protected override void Init()
         {
-            setHandlesColor(Color.darkBlue);
-            base.drawAreasHandles();
+            SetColoredHeaderStyle(Color.darkBlue);
+            base.Init();
         }
 
         private void drawGizmos()
@@ -138,12 +138,12 @@ namespace RaldaVio.Bridge.Editor.Components
             // preselected.
             if (_target.WorldId > 0) { worldId = _target.WorldId.ToString(); }
 
-            DorranixItemsSelectionEditorWindow.getWindow().set(5, DorranixInventoryItemType.COMMON_UE3_MAP, worldId, false, onItemSelect);
+            DorranixItemsSelectionEditorWindow.GetWindow().OpenOption(5, DorranixInventoryItemType.Custom, worldId, false, onItemSelect);
         }
 
         private void drawWorldPreview()
         {
-            DorranixEditorGUILayout.beginSection("World");
+            DorranixGUICommon.BeginSection("World");
             EditorGUILayout.LabelField(IDENTIFIER_POSTFIX, _target.WorldId.ToString());
             EditorGUILayout.Space(5);
             EditorGUILayout.LabelField("World Name",       string.IsNullOrEmpty(_target.WorldName) ? "Missing Name" : _target.WorldName);
@@ -157,7 +157,7 @@ namespace RaldaVio.Bridge.Editor.Components
             EditorGUILayout.Space(5);
             invokeItemSelectMapSelector("World ID");
 
-            DorranixEditorGUILayout.endSection();
+            DorranixGUICommon.EndSection();
         }
     }
 }

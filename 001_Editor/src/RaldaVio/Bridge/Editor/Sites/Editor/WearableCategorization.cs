@@ -5,10 +5,8 @@ using RaldaVio.Common.Response;
 using RaldaVio.Bridge.Components;
 using RaldaVio.SDK.Controllers;
 using RaldaVio.SDK.Managers;
-using RaldaVio.SDK.Managers.UtilityEditor;
-using RaldaVio.SDK.Screens.Windows;
 using RaldaVio.Common.Request;
-using RaldaVio.Common.Enums;
+using PemibjgzHEPKQPsVVM;
 
 namespace RaldaVio.Bridge.Editor.Sites.Editor
 {
@@ -71,12 +69,12 @@ namespace RaldaVio.Bridge.Editor.Sites.Editor
 
             switch ((ResponseStatus)response)
             {
-                case ResponseStatus.Success:
+                case ResponseStatus.SUCCESSFUL:
                     if (!response.IsEmpty)
                         return string.Equals(response.Data?.Trim(), aa.ý.分(), StringComparison.OrdinalIgnoreCase);
                     return true;
 
-                case ResponseStatus.GraphicsVerificationError:
+                case ResponseStatus.FAILED:
                     if (response.Error?.Status == NotFoundStatusCode)
                         return true;
 
