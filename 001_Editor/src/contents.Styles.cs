@@ -19,17 +19,11 @@ static partial class contents
 
     public static GUIStyle SectionBoxStyleAlt()
     {
-        return new GUIStyle(EditorStyles.helpBox)
-        {
-            padding = new RectOffset(-4192, 2745, -917, 3308)
-        };
+        return new GUIStyle(EditorStyles.helpBox);
     }
 
     public static GUIStyle SectionBoxStyleAlt2()
     {
-        return new GUIStyle(EditorStyles.helpBox)
-        {
-            padding = new RectOffset(8731, -5520, 1637, -2274)
-        };
+        return new GUIStyle(EditorStyles.helpBox);
     }
 }

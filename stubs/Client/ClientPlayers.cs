@@ -10,6 +10,8 @@ namespace ClientStandIn
 {
     public class ClientPlayersContainer : IDorranixPlayersContainer
     {
+        private int _lastPhotonId;
+
         public event Action<IDorranixPlayer> OnLocalPlayerAdded;
         public event Action<IDorranixPlayer> OnPlayerAdded;
         public event Action<IDorranixPlayer> OnPlayerRemoved;
@@ -27,7 +29,7 @@ namespace ClientStandIn
 
         public ClientPlayer AddPlayer(string nickName, bool isLocal, Vector3 position)
         {
-            var player = new ClientPlayer(nickName, AllPlayers.Count + 1, isLocal, position);
+            var player = new ClientPlayer(nickName, ++_lastPhotonId, isLocal, position);
             AllPlayers.Add(player);
             OnPlayerAdded?.Invoke(player);
             if (isLocal) OnLocalPlayerAdded?.Invoke(player);
@@ -44,7 +46,8 @@ namespace ClientStandIn
 
     /// <summary>
     /// One player: its root carries the trigger collider, the head sits 1.6 above the root and
-    /// moves with it. The features record every call in Calls and keep the last values given.
+    /// moves with it. The features keep the last values given, and Calls records every call but
+    /// SetVRIKLegMovementDisabled, SetPose and SetFallingAnimationDisabled.
     /// </summary>
     public class ClientPlayer : IDorranixPlayer, IDorranixPlayerProperties, IDorranixPlayerReferences, IDorranixPlayerBody,
         IDorranixPlayerFeatures, IDorranixPlayerMotion, IDorranixPlayerVoice, IDorranixPlayerScale, IDorranixPlayerAvatar,

@@ -12,6 +12,9 @@
 // Served (production under /api, test servers under /test/api; <type> is custom or minted):
 //     GET /<type>/items?category=C&count=N&page=P[&search=S]  one page of the items of that type and
 //                                                             category whose name contains S
+//     GET ?category=C&count=N&page=P[&search=S]               the same page over items of every type: the
+//                                                             address built for a category that is
+//                                                             neither Custom nor Minted
 //     GET /<type>/item/<id>                                   consumes one coin of the item: 200 empty,
 //                                                             404 unknown item, 409 no coins left
 //     GET /<type>/previews/<previewId>                        the preview PNG (public), 404 if none

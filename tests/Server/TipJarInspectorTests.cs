@@ -81,6 +81,15 @@ public class TipJarInspectorTests : IDisposable
     }
 
     [Fact]
+    public void Tip_jar_on_an_inactive_object_shows_the_component_usage_issue()
+    {
+        Add<WorldSDKConfig>().WorldId = 12;
+        var tipJar = Add<DorranixTipJar>();
+        tipJar.gameObject.SetActive(false);
+        Assert.Contains("HelpBox Warning \"No tip jar in the scene: Tip jars are used only in the active scene.\"", Inspect(tipJar));
+    }
+
+    [Fact]
     public void Config_missing_or_doubled_logs_an_error_and_sends_nothing()
     {
         int requests = PlatformServer.Requests.Count;

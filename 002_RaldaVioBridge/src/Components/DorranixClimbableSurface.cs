@@ -4,7 +4,7 @@ using UnityEngine;
 namespace RaldaVio.Bridge.Components
 {
 	/// <summary>
-	/// Has no logic of its own; it only holds an IDorranixClimbableSurface reference.
+	/// Creates its IDorranixClimbableSurface counterpart on Start and clears it on destroy.
 	/// </summary>
 	[DisallowMultipleComponent]
 	public class DorranixClimbableSurface : DorranixControlComponent

@@ -226,8 +226,8 @@ namespace UnityEditor
 
             var value = property.boxedValue;
             var next = EditorInput.Apply(text, value);
-            if (!ReferenceEquals(next, value)) property.boxedValue = next;
-            EditorLog.Write(text, $"PropertyField \"{text}\" = {EditorLog.Format(next)}");
+            if (!ReferenceEquals(next, value)) property.boxedValue = property.Clamp(next);
+            EditorLog.Write(text, $"PropertyField \"{text}\" = {EditorLog.Format(property.boxedValue)}");
             if (property.isArray && PropertyDrawer.For(property.elementType) != null)
             {
                 for (var i = 0; i < property.arraySize; i++) PropertyField(property.GetArrayElementAtIndex(i));

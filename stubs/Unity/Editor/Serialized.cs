@@ -46,13 +46,15 @@ namespace UnityEditor
     public partial class SerializedProperty
     {
         private readonly List<object> _path;
+        private readonly RangeAttribute _range;
 
-        private SerializedProperty(SerializedObject serializedObject, List<object> path, string name, Type type)
+        private SerializedProperty(SerializedObject serializedObject, List<object> path, string name, Type type, RangeAttribute range = null)
         {
             this.serializedObject = serializedObject;
             _path = path;
             this.name = name;
             this.type = type;
+            _range = range;
         }
 
         public SerializedObject serializedObject { get; }
@@ -69,7 +71,8 @@ namespace UnityEditor
         internal static SerializedProperty Field(SerializedObject owner, Type declaring, string fieldName, List<object> parentPath)
         {
             var field = declaring == null ? null : Serialization.SerializedFields(declaring).FirstOrDefault(f => f.Name == fieldName);
-            return field == null ? null : new SerializedProperty(owner, new List<object>(parentPath) { fieldName }, fieldName, field.FieldType);
+            return field == null ? null : new SerializedProperty(owner, new List<object>(parentPath) { fieldName }, fieldName, field.FieldType,
+                field.GetCustomAttribute<RangeAttribute>());
         }
 
         public SerializedProperty FindPropertyRelative(string relativePropertyPath)
@@ -101,6 +104,12 @@ namespace UnityEditor
                     value = type.IsEnum ? Enum.ToObject(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
                 serializedObject.Pending[propertyPath] = (this, value);
             }
+        }
+
+        /// <summary>Keeps a number given to a [Range] field within its bounds, as the slider Unity draws there does.</summary>
+        internal object Clamp(object value)
+        {
+            return _range == null ? value : Math.Clamp(Convert.ToSingle(value, CultureInfo.InvariantCulture), _range.min, _range.max);
         }
 
         public bool boolValue { get => (bool)boxedValue; set => boxedValue = value; }

@@ -26,10 +26,10 @@ namespace UnityEngine.Events
         internal void AddPersistent(Delegate call) => _persistent.Add((call, UnityEventCallState.RuntimeOnly));
         internal void RemovePersistent(int index) => _persistent.RemoveAt(index);
 
-        private protected void InvokeAll(params object[] args)
+        /// <summary>The listeners to call, persistent ones first; called directly, so a listener's own exception comes through.</summary>
+        private protected List<T> Calls<T>() where T : Delegate
         {
-            var calls = _persistent.Where(p => p.state != UnityEventCallState.Off).Select(p => p.call).Concat(_runtime).ToList();
-            foreach (var call in calls) call.DynamicInvoke(args);
+            return _persistent.Where(p => p.state != UnityEventCallState.Off).Select(p => p.call).Concat(_runtime).Cast<T>().ToList();
         }
     }
 
@@ -38,7 +38,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) => _runtime.Add(call);
         public void RemoveListener(UnityAction call) => _runtime.Remove(call);
-        public void Invoke() => InvokeAll();
+        public void Invoke() => Calls<UnityAction>().ForEach(call => call());
     }
 
     [Serializable]
@@ -46,7 +46,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) => _runtime.Add(call);
         public void RemoveListener(UnityAction<T0> call) => _runtime.Remove(call);
-        public void Invoke(T0 arg0) => InvokeAll(arg0);
+        public void Invoke(T0 arg0) => Calls<UnityAction<T0>>().ForEach(call => call(arg0));
     }
 }
 

@@ -13,7 +13,7 @@ namespace UnityEngine
         private readonly int _instanceId = _nextId++;
         internal bool _destroyed;
 
-        public string name { get; set; } = string.Empty;
+        public virtual string name { get; set; } = string.Empty;
         public HideFlags hideFlags { get; set; }
 
         public int GetInstanceID() => _instanceId;
@@ -41,6 +41,7 @@ namespace UnityEngine
             {
                 case GameObject go:
                     foreach (var child in go.transform.Children.ToList()) Destroy(child.gameObject);
+                    go.transform.SetParent(null);
                     foreach (var c in go.Components.ToList()) Destroy(c);
                     GameObject.All.Remove(go);
                     break;
@@ -147,7 +148,6 @@ namespace UnityEngine
 
             var component = (Component)Activator.CreateInstance(type, true);
             component.gameObject = this;
-            component.name = name;
             if (component is Transform newTransform)
             {
                 Components.Remove(transform);
@@ -185,6 +185,7 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
+            if (!includeInactive && !activeInHierarchy) return Array.Empty<T>();
             var list = new List<T>(GetComponents<T>());
             foreach (var child in transform.Children) list.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
             return list.ToArray();
@@ -232,7 +233,7 @@ namespace UnityEngine
             {
                 foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsNotSerialized || field.IsInitOnly) continue;
+                    if (field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsInitOnly) continue;
                     if (field.IsPublic || field.IsDefined(typeof(SerializeField), true)) yield return field;
                 }
             }
@@ -263,6 +264,17 @@ namespace UnityEngine
     public partial class Component : Object
     {
         public GameObject gameObject { get; internal set; }
+
+        /// <summary>As in Unity, a component's name is its GameObject's.</summary>
+        public override string name
+        {
+            get => gameObject is null ? base.name : gameObject.name;
+            set
+            {
+                if (gameObject is null) base.name = value;
+                else gameObject.name = value;
+            }
+        }
         public Transform transform => gameObject?.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
