@@ -24,6 +24,6 @@ static partial class contents
 
     public static GUIStyle SectionBoxStyleAlt2()
     {
-        return new GUIStyle(EditorStyles.helpBox);
+        return SectionBoxStyleAlt();
     }
 }
