@@ -41,7 +41,7 @@ public class DorranixRenderTargetEditor : PropertyDrawer
 					{
 						// The index is in the label because several slots can share one material
 						// name.
-						materialList.Add($"Index {index} - {materials[index].name}");
+						materialList.Add($"Index {index} - {(materials[index] != null ? materials[index].name : "None")}");
 					}
 
 					// The stored value is a slot position, so reordering the materials changes

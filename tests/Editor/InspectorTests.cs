@@ -200,6 +200,9 @@ namespace Tests.Editor
             var log = Draw(UnityEditor.Editor.CreateEditor(player));
             Assert.Contains("Popup \"Material Index\" = 1 of [Index 0 - Frame, Index 1 - Video]", log);
             Assert.Equal(1, Field(player, "_additionalRenderTargets.Array.data[0].MaterialIndex"));
+
+            screen.sharedMaterials = new Material[] { null };
+            Assert.Contains("of [Index 0 - None]", Draw(UnityEditor.Editor.CreateEditor(player)));
         }
 
         [Fact]

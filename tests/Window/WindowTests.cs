@@ -81,6 +81,20 @@ public class WindowTests : IDisposable
     }
 
     [Fact]
+    public void ItemWindow_ListsOnlyTheAnswerToTheNewestRequest()
+    {
+        var window = DorranixItemsSelectionEditorWindow.GetWindow();
+        window.OpenOption(0, DorranixInventoryItemType.Custom, "", null);
+        var root = window.rootVisualElement;
+        var search = root.Q<TextField>("search-input");
+        search.value = "wolf";
+        search.SendEvent(KeyDownEvent.GetPooled('\n', KeyCode.Return));
+        Tick();
+        var wolf = Assert.Single(root.Q<VisualElement>("uploaded-items-container").Children());
+        Assert.Equal("Wolf Avatar", wolf.Q<Label>("item-name").text);
+    }
+
+    [Fact]
     public void ItemWindow_SearchesOnlyOnEnterAndPagesOnlyWhenMoreRemain()
     {
         var window = DorranixItemsSelectionEditorWindow.GetWindow();

@@ -108,6 +108,14 @@ namespace RaldaVio.Bridge.Components
             }
         }
 
+        private void OnDestroy()
+        {
+            if (_container != null)
+            {
+                _container.OnLocalPlayerAdded -= OnLocalPlayerAdded;
+            }
+        }
+
         protected virtual void OnLocalPlayerAdded(IDorranixPlayer dorranixPlayer)
         {
             _localPlayer = dorranixPlayer;

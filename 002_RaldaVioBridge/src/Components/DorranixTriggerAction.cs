@@ -250,6 +250,7 @@ namespace RaldaVio.Bridge.Components
         public DorranixTriggerEventContainer()
         {
             Events = new List<DorranixTriggerEvent>();
+            SelectedId = -1;
         }
 
         public bool IsEmpty()

@@ -96,10 +96,9 @@ namespace RaldaVio.Bridge.Components
 		}
 
 		/// <summary>
-		/// Pushes every serialized field to the live source. Min distance is set before max, and
-		/// SetMinDistance clamps against the source's current max. For example, with max 18 on the
-		/// source, SetMinDistance(20) stores 17.99. SetMaxDistance then keeps max at least min +
-		/// 0.01.
+		/// Pushes every serialized field to the live source. SetMinDistance clamps against the
+		/// source's current max and SetMaxDistance against its current min, so min is set again
+		/// after max. For example, with max 18 on the source, min 20 and max 30 end as 20 and 30.
 		/// </summary>
 		public void ApplySettings()
 		{
@@ -116,6 +115,7 @@ namespace RaldaVio.Bridge.Components
 			SetVolumeRolloff(_volumeRolloff);
 			SetMinDistance(_minDistance);
 			SetMaxDistance(_maxDistance);
+			SetMinDistance(_minDistance);
 			// The custom curve only takes effect in Custom rolloff mode, so it is pushed only in
 			// that mode.
 			if (_volumeRolloff == AudioRolloffMode.Custom)

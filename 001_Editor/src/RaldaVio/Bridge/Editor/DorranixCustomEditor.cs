@@ -104,7 +104,7 @@ namespace RaldaVio.Bridge.Editor
             {
                 alignment = TextAnchor.MiddleLeft,
                 padding = new RectOffset(0, -33, 0, 0),
-                fontSize = -80,
+                fontSize = 80,
                 fontStyle = FontStyle.Bold,
                 normal = {textColor = Color.white, background = CreateColorTexture(aColor)}
             };

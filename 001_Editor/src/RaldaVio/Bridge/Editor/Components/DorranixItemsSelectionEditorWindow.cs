@@ -43,6 +43,7 @@ namespace RaldaVio.Bridge.Editor.Components
 		private string _previewId;
 		private bool _itemsIsLoading;
 		private bool _hasMorePages;
+		private int _requestId;
 		private PagedDataObject _paginationData;
 		
 		private Action<DorranixInventoryItemType, string, string, string, string> _selection;
@@ -222,15 +223,24 @@ namespace RaldaVio.Bridge.Editor.Components
 			// Set before the request so OnScrollChange sends no second page request while this one
 			// is pending.
 			_itemsIsLoading = true;
+			// Only the newest request is listed, so an answer to one that a tab change or search
+			// replaced is dropped.
+			var requestId = ++_requestId;
 			var url = ServicesEditor.GetInventoryItemsURL(_selectedType, _selectedCategory,
 				pageNum, _itemsPerPage, GetSearchEntry());
-			NetworkManager.CreateGetRequest(url, LoadData,
+			NetworkManager.CreateGetRequest(url, response =>
+				{
+					if (requestId == _requestId)
+						LoadData(response);
+				},
 				DataController.Token);
 		}
 
 		private void CleanContainer()
 		{
 			_uploadedItemsContainer?.Clear();
+			foreach (var item in _uploadedItems)
+				item.DestroyPreview();
 			_uploadedItems.Clear();
 		}
 
@@ -342,6 +352,7 @@ namespace RaldaVio.Bridge.Editor.Components
 			private string _previewId;
 			private string _bundleId;
 			private bool _isSelected;
+			private Texture2D _previewTexture;
 			private Action<string, string, string, string> _onSelectedCallback;
 
 			public UploadedItem(DorranixAvatarItem stage, Action<string, string, string, string> action)
@@ -399,6 +410,7 @@ namespace RaldaVio.Bridge.Editor.Components
 								// The 1x1 size is a placeholder, because LoadImage resizes the
 								// texture to the decoded image.
 								var previewTexture = new Texture2D(1, 1);
+								_previewTexture = previewTexture;
 								ImageConversion.LoadImage(previewTexture, response.RawData);
 								previewTexture.Apply();
 								previewImage.style.backgroundImage = previewTexture;
@@ -416,6 +428,12 @@ namespace RaldaVio.Bridge.Editor.Components
 			{
 				_onSelectedCallback?.Invoke(GetItemId(),
 					_previewId, _bundleId, _item?.Name);
+			}
+
+			public void DestroyPreview()
+			{
+				if (_previewTexture != null)
+					DestroyImmediate(_previewTexture);
 			}
 
 			public string GetItemId()

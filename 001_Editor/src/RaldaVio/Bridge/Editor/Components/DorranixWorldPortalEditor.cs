@@ -51,6 +51,7 @@ namespace RaldaVio.Bridge.Editor.Components
             // Returns before the area-mode hints, so only one help box shows per state.
             if (!hasAreas && _target.IsPortalHidden)
             {
+                _target.SetPortalHiddenState(false);
                 EditorGUILayout.HelpBox("Area mode has no areas, so Hide portal gizmo was restored automatically.", MessageType.Warning);
                 return;
             }
