@@ -133,23 +133,23 @@ public static class EditorDemo
         var trigger = Add<DorranixTriggerAction>();
         var editor = Open(trigger);
         var enter = trigger.OnTrigerEnterEvents;
-        EditorInput.Click(Scripts.DorranixTriggerActionTrigerEvent1 + "OnTrigerEnter" + Scripts.DorranixTriggerActionTrigerEvent2 + "0" + Scripts.DorranixTriggerActionTrigerEvent3);
-        EditorInput.Click(Scripts.DorranixTriggerActionTrigerEvent8);
+        EditorInput.Click(TriggerActionTexts.ClosedListPrefix + "OnTrigerEnter" + TriggerActionTexts.CountOpening + "0" + TriggerActionTexts.CountClosing);
+        EditorInput.Click(TriggerActionTexts.AddEvent);
         Draw(editor);
         Console.WriteLine($"trigger action: list open {enter.IsOpen}, events {enter.Events.Count}");
 
         var listener = new DorranixTriggerActionUnityEvent();
         UnityEventTools.AddPersistentListener(listener, args => Console.WriteLine($"  trigger listener called, layer {args.Layer}"));
-        EditorInput.MouseDown(Scripts.EventAction._events2, skip: 1);
-        EditorInput.Click(Scripts.DorranixTriggerActionTrigerEvent7);
-        EditorInput.Set(Scripts.EventAction._events2, listener);
+        EditorInput.MouseDown(TriggerActionTexts.PropertyNames.Events, skip: 1);
+        EditorInput.Click(TriggerActionTexts.PlayerCheck);
+        EditorInput.Set(TriggerActionTexts.PropertyNames.Events, listener);
         Draw(editor);
         Console.WriteLine($"  selected {enter.SelectedId}, player check {enter.Events[0].IsPlayerCheck}, listeners {enter.Events[0].Event.GetPersistentEventCount()}");
         EditorInput.Click("LayerCheck");
         Draw(editor);
         Console.WriteLine($"  layer check {enter.Events[0].IsHaveLayerCondition}, player check {enter.Events[0].IsPlayerCheck}");
         trigger.SendMessage("OnTriggerEnter", new GameObject("Ball").AddComponent<BoxCollider>());
-        EditorInput.Click(Scripts.DorranixTriggerActionTrigerEvent6);
+        EditorInput.Click(TriggerActionTexts.RemoveEvent);
         Draw(editor);
         Console.WriteLine($"  removed: events {enter.Events.Count}");
     }

@@ -161,9 +161,9 @@ namespace Tests.Editor
 
             var listener = new DorranixTriggerActionUnityEvent();
             UnityEventTools.AddPersistentListener(listener, args => { });
-            EditorInput.MouseDown(Scripts.EventAction._events2, skip: 1);
+            EditorInput.MouseDown(TriggerActionTexts.PropertyNames.Events, skip: 1);
             EditorInput.Click("PlayerCheck");
-            EditorInput.Set(Scripts.EventAction._events2, listener);
+            EditorInput.Set(TriggerActionTexts.PropertyNames.Events, listener);
             Draw(editor);
             Assert.Equal(0, stay.SelectedId);
             Assert.True(stay.Events[0].IsPlayerCheck);

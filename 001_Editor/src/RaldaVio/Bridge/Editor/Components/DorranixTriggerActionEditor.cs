@@ -33,7 +33,7 @@ namespace RaldaVio.Bridge.Editor.Components
             SetColoredHeaderStyle(Color.darkBlue);
         }
 
-        private void Arrangement()
+        private void InitStyles()
         {
             // Styles are built on the first draw and reused afterwards.
             if (_addButtonStyle == null)
@@ -54,10 +54,10 @@ namespace RaldaVio.Bridge.Editor.Components
 
         public override void OnInspectorGUI()
         {
-            Arrangement();
+            InitStyles();
 
-            DrawColoredHeader(Scripts.DorranixTriggerActionTitle);
-            GUILayout.Label(Scripts.EventAction._events2, EditorStyles.boldLabel);
+            DrawColoredHeader(TriggerActionTexts.DorranixTriggerActionTitle);
+            GUILayout.Label(TriggerActionTexts.PropertyNames.Events, EditorStyles.boldLabel);
 
             EditorGUILayout.BeginVertical(DorranixStyles.GetBoxContainerStyle());
 
@@ -94,8 +94,8 @@ namespace RaldaVio.Bridge.Editor.Components
             DorranixTriggerEvent selectedEvent;
 
             // The closed label shows the event count, with a null list counted as 0.
-            string benName = !container.IsOpen ? Scripts.DorranixTriggerActionTrigerEvent1 + name + Scripts.DorranixTriggerActionTrigerEvent2 + (container.Events == null ? 0 : container.Events.Count) + Scripts.DorranixTriggerActionTrigerEvent3 : Scripts.DorranixTriggerActionTrigerEvent4 + name + Scripts.DorranixTriggerActionTrigerEvent5;
-            if (GUILayout.Button(benName, EditorStyles.label))
+            string listLabel = !container.IsOpen ? TriggerActionTexts.ClosedListPrefix + name + TriggerActionTexts.CountOpening + (container.Events == null ? 0 : container.Events.Count) + TriggerActionTexts.CountClosing : TriggerActionTexts.OpenListPrefix + name + TriggerActionTexts.OpenListSuffix;
+            if (GUILayout.Button(listLabel, EditorStyles.label))
             {
                 container.IsOpen = !container.IsOpen;
                 // Opening or closing a list clears its selection, so the remove button never acts
@@ -109,7 +109,7 @@ namespace RaldaVio.Bridge.Editor.Components
 
                 if (container.Events != null && container.Events.Count > 0)
                 {
-                    Color bc = GUI.backgroundColor;
+                    Color backgroundColor = GUI.backgroundColor;
 
                     for (int i = 0; i < container.Events.Count; i++)
                     {
@@ -125,7 +125,7 @@ namespace RaldaVio.Bridge.Editor.Components
 
                         EditorGUILayout.BeginVertical(DorranixStyles.GetBoxContainerStyle());
 
-                        GUI.backgroundColor = bc;
+                        GUI.backgroundColor = backgroundColor;
 
                         selectedEvent = DrawEvent(selectedEvent, name, i);
 
@@ -136,7 +136,7 @@ namespace RaldaVio.Bridge.Editor.Components
 
                         EditorGUILayout.EndVertical();
 
-                        GUI.backgroundColor = bc;
+                        GUI.backgroundColor = backgroundColor;
 
                         // Hit-tests the box just closed by EndVertical. Use() consumes the click
                         // so nothing else handles it this frame.
@@ -196,7 +196,7 @@ namespace RaldaVio.Bridge.Editor.Components
 
                 EditorGUILayout.BeginVertical(DorranixStyles.GetBoxContainerStyle());
 
-                if (GUILayout.Button(Scripts.DorranixTriggerActionTrigerEvent6, _addButtonStyle, GUILayout.Width(15), GUILayout.Height(15)))
+                if (GUILayout.Button(TriggerActionTexts.RemoveEvent, _addButtonStyle, GUILayout.Width(15), GUILayout.Height(15)))
                 {
                     container.RemoveSelectedEvent();
                 }
@@ -210,7 +210,7 @@ namespace RaldaVio.Bridge.Editor.Components
 
                 EditorGUILayout.BeginVertical(DorranixStyles.GetBoxContainerStyle());
 
-                if (GUILayout.Button(Scripts.DorranixTriggerActionTrigerEvent8, _addButtonStyle, GUILayout.Width(15), GUILayout.Height(15)))
+                if (GUILayout.Button(TriggerActionTexts.AddEvent, _addButtonStyle, GUILayout.Width(15), GUILayout.Height(15)))
                 {
                     container.AddEvent();
                 }
@@ -231,13 +231,13 @@ namespace RaldaVio.Bridge.Editor.Components
             GUILayout.Space(14);
             // The property path is built from the trigger name and the list index, so the index
             // must match the event's position in the serialized array.
-            EditorGUILayout.PropertyField(serializedObject.FindProperty(Scripts.DorranixTriggerActionEvent1 + triggerName + Scripts.EventAction._events2).FindPropertyRelative(Scripts.EventAction._events2).GetArrayElementAtIndex(index).FindPropertyRelative(Scripts.EventAction._LayerCondition), new GUIContent(Scripts.EventAction._events2));
+            EditorGUILayout.PropertyField(serializedObject.FindProperty(TriggerActionTexts.ContainerFieldPrefix + triggerName + TriggerActionTexts.PropertyNames.Events).FindPropertyRelative(TriggerActionTexts.PropertyNames.Events).GetArrayElementAtIndex(index).FindPropertyRelative(TriggerActionTexts.PropertyNames.Event), new GUIContent(TriggerActionTexts.PropertyNames.Events));
             EditorGUILayout.EndHorizontal();
 
             EditorGUILayout.BeginHorizontal();
             // The player check and the layer condition exclude each other. Turning one on turns
             // the other off, and both may be off.
-            if (GUILayout.Button(Scripts.DorranixTriggerActionTrigerEvent7, evt.IsPlayerCheck ? _buttonStyleToggled : _buttonStyleNormal))
+            if (GUILayout.Button(TriggerActionTexts.PlayerCheck, evt.IsPlayerCheck ? _buttonStyleToggled : _buttonStyleNormal))
             {
                 evt.IsPlayerCheck = !evt.IsPlayerCheck;
 
@@ -257,7 +257,7 @@ namespace RaldaVio.Bridge.Editor.Components
             // Only the option of the active check is shown.
             if (!evt.IsHaveLayerCondition && evt.IsPlayerCheck)
             {
-                evt.IsMyCheck = EditorGUILayout.Toggle(Scripts.DorranixTriggerActionEvent4, evt.IsMyCheck);
+                evt.IsMyCheck = EditorGUILayout.Toggle(TriggerActionTexts.OnlyLocalPlayer, evt.IsMyCheck);
             }
 
             if (!evt.IsPlayerCheck && evt.IsHaveLayerCondition)
