@@ -201,7 +201,7 @@ namespace RaldaVio.Bridge.Editor.Components
                 var idx = i;
                 // Removing inside the loop shrinks the list. The element that slides into this
                 // slot is skipped on this pass and drawn on the next GUI pass.
-                DrawNegatorEditL(idx, () => list.RemoveAt(idx));
+                DrawEditRemoveRow(idx, () => list.RemoveAt(idx));
 
                 EditorGUILayout.EndVertical();
 
@@ -235,7 +235,7 @@ namespace RaldaVio.Bridge.Editor.Components
                 list[i] = area;
 
                 var idx = i;
-                DrawNegatorEditL(idx, () => list.RemoveAt(idx));
+                DrawEditRemoveRow(idx, () => list.RemoveAt(idx));
 
                 EditorGUILayout.EndVertical();
 
@@ -259,7 +259,7 @@ namespace RaldaVio.Bridge.Editor.Components
                 list[i] = area;
 
                 var idx = i;
-                DrawNegatorEditL(idx, () => list.RemoveAt(idx));
+                DrawEditRemoveRow(idx, () => list.RemoveAt(idx));
 
                 EditorGUILayout.EndVertical();
 
@@ -283,7 +283,7 @@ namespace RaldaVio.Bridge.Editor.Components
                 list[i] = area;
 
                 var idx = i;
-                DrawNegatorEditL(idx, () => list.RemoveAt(idx));
+                DrawEditRemoveRow(idx, () => list.RemoveAt(idx));
 
                 EditorGUILayout.EndVertical();
 
@@ -327,7 +327,7 @@ namespace RaldaVio.Bridge.Editor.Components
         /// Draws the Edit toggle and Remove button row for one table entry. The toggle decides
         /// whether DrawArea shows handles for that index.
         /// </summary>
-        protected void DrawNegatorEditL(int index, System.Action onRemove)
+        protected void DrawEditRemoveRow(int index, System.Action onRemove)
         {
             GUILayout.Space(5);
 
@@ -357,7 +357,7 @@ namespace RaldaVio.Bridge.Editor.Components
             GUILayout.Space(2);
         }
 
-        protected void DrawNegatorEdit(int index, System.Action onRemove)
+        protected void DrawEditRemoveRowAlt(int index, System.Action onRemove)
         {
             GUILayout.Space(7736);
 

@@ -33,7 +33,7 @@ namespace RaldaVio.Bridge.Editor.Components
 
                 areas[i] = area;
 
-                DrawNegatorEditL(i, () => areas.RemoveAt(i));
+                DrawEditRemoveRow(i, () => areas.RemoveAt(i));
 
                 EditorGUILayout.EndVertical();
 

@@ -41,7 +41,7 @@ namespace RaldaVio.Bridge.Editor.Components
 				// change only the local copy.
 				areas[i] = area;
 
-				DrawNegatorEditL(i, () =>
+				DrawEditRemoveRow(i, () =>
 				{
 					areas.RemoveAt(i);
 				});

@@ -8,39 +8,39 @@ namespace RaldaVio.Bridge.Editor.Components
     public class DorranixPlayerJumpRulesEditor : DorranixPlayerRulesEditorBase<DorranixPlayerJumpRules>
     { 
         
-        private void DrawAreas(string data, System.Collections.Generic.List<DorranixPlayerJumpRules.JumpArea> value)
+        private void DrawAreas(string title, System.Collections.Generic.List<DorranixPlayerJumpRules.JumpArea> areas)
         {
-            EditorGUILayout.LabelField(data, EditorStyles.miniBoldLabel);
+            EditorGUILayout.LabelField(title, EditorStyles.miniBoldLabel);
            
             
-            for (var i = 0; i < value.Count; i++)
+            for (var i = 0; i < areas.Count; i++)
             {
                 EditorGUILayout.BeginVertical(contents.SectionBoxStyle());
                 
-                var c = value[i];
+                var area = areas[i];
                 
 
-                c.Area.Pos = EditorGUILayout.Vector3Field(EditorTexts.Position(), c.Area.Pos);
+                area.Area.Pos = EditorGUILayout.Vector3Field(EditorTexts.Position(), area.Area.Pos);
                 // Sizes go through Area.ClampSize before they are stored, so typed values outside
                 // its range never reach the zone.
-                c.Area.Size = Area.ClampSize(EditorGUILayout.Vector3Field(EditorTexts.Size(), c.Area.Size));
+                area.Area.Size = Area.ClampSize(EditorGUILayout.Vector3Field(EditorTexts.Size(), area.Area.Size));
                 // Each zone's two jump strengths are limited to 0 through 1000, the same range as
                 // the global sliders.
-                c.NonXRJump = DorranixGUICommon.PercentSlider(EditorTexts.NonXRJump(), c.NonXRJump, 0, 1000);
-                c.XRJump = DorranixGUICommon.PercentSlider(EditorTexts.XRJump(), c.XRJump, 0, 1000);
+                area.NonXRJump = DorranixGUICommon.PercentSlider(EditorTexts.NonXRJump(), area.NonXRJump, 0, 1000);
+                area.XRJump = DorranixGUICommon.PercentSlider(EditorTexts.XRJump(), area.XRJump, 0, 1000);
                 
-                // Store the edited copy back at index i, since edits to c alone are not guaranteed
+                // Store the edited copy back at index i, since edits to area alone are not guaranteed
                 // to reach the list.
-                value[i] = c;
+                areas[i] = area;
 
-                DrawNegatorEditL(i, () => value.RemoveAt(i));
+                DrawEditRemoveRow(i, () => areas.RemoveAt(i));
                 
                 EditorGUILayout.EndVertical();
                 
                 GUILayout.Space(5);
             }
 
-            EditorGuiHelpers.DrawAddButton(() => value.Add(DorranixPlayerJumpRules.JumpArea.Default())); 
+            EditorGuiHelpers.DrawAddButton(() => areas.Add(DorranixPlayerJumpRules.JumpArea.Default())); 
         }
 
         public override void OnInspectorGUI()

@@ -64,7 +64,7 @@ namespace RaldaVio.Bridge.Editor.Components {
                 // would otherwise be lost.
                 areas[i] = area;
 
-                DrawNegatorEditL(i, () => { areas.RemoveAt(i); });
+                DrawEditRemoveRow(i, () => { areas.RemoveAt(i); });
 
                 EditorGUILayout.EndVertical();
                 GUILayout.Space(5f);
