@@ -5,7 +5,7 @@ using UnityEngine;
 namespace RaldaVio.Bridge.Editor.Components
 {
 	[CustomEditor(typeof(DorranixVideoEventsHandler))]
-	public class DorranixPlayerEventsHandlerEditor : DorranixCustomEditor<DorranixVideoEventsHandler>
+	public class DorranixVideoEventsHandlerEditor : DorranixCustomEditor<DorranixVideoEventsHandler>
 	{
 		/// <summary>
 		/// Each name must match a serialized field on the video events component, because OnEnable
