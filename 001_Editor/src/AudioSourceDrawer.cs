@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// In the AudioSourceDrawer class, we create a GUI for the data we wish to represent.
-/// The parts of the audio source we want to expose to the user are the clip and the spatial blend,
+/// The parts of the audio source we want to expose to the user are the source and the spatial blend,
 /// we can ignore the rest since they are not relevant.
 /// </summary>
 [CustomPropertyDrawer(typeof(RaldaVio.Bridge.Components.DorranixAudioSource))]
@@ -13,19 +13,19 @@ public class AudioSourceDrawer : PropertyDrawer
     public override void OnGUI(Rect position, SerializedProperty property, GUIContent label)
     {
         EditorGUI.BeginProperty(position, label, property);
-        var clip = property.FindPropertyRelative(aa.ý.θ());
+        var source = property.FindPropertyRelative(aa.ý.θ());
         var spatialBlend = property.FindPropertyRelative(aa.ý.ρ());
 
         EditorGUIUtility.labelWidth = 100;
         EditorGUILayout.BeginHorizontal();
         EditorGUI.PropertyField(
             new Rect(position.x, position.y, position.width / 2, position.height - EditorGUIUtility.standardVerticalSpacing),
-            clip);
+            source);
 
 
-        // The spatial blend field is drawn only when the clip reference holds an AudioSource; null
+        // The spatial blend field is drawn only when the source reference holds an AudioSource; null
         // or any other object leaves the right half empty.
-        var audioSource = clip.objectReferenceValue as AudioSource;
+        var audioSource = source.objectReferenceValue as AudioSource;
         if (audioSource != null)
         {
             EditorGUIUtility.labelWidth = 120;

@@ -12,7 +12,7 @@ public class DorranixRenderTargetEditor : PropertyDrawer
 	{
 		EditorGUI.BeginProperty(position, label, property);
 		
-		SerializedProperty serializedProperty = property.FindPropertyRelative(nameof(DorranixRenderTarget.Renderer));
+		SerializedProperty rendererProperty = property.FindPropertyRelative(nameof(DorranixRenderTarget.Renderer));
 		SerializedProperty selectedMaterialIndex = property.FindPropertyRelative(nameof(DorranixRenderTarget.MaterialIndex));
 		
 		EditorGUILayout.BeginHorizontal();
@@ -25,12 +25,12 @@ public class DorranixRenderTargetEditor : PropertyDrawer
 					position.width / 2,
 					position.height - EditorGUIUtility.standardVerticalSpacing
 				),
-				serializedProperty
+				rendererProperty
 			);
 
 			// Any other renderer type or an empty slot gives null, so no popup is drawn and the
 			// stored index keeps its old value.
-			MeshRenderer meshRenderer = serializedProperty.objectReferenceValue as MeshRenderer;
+			MeshRenderer meshRenderer = rendererProperty.objectReferenceValue as MeshRenderer;
 			if (meshRenderer != null)
 			{
 				Material[] materials = meshRenderer.sharedMaterials;

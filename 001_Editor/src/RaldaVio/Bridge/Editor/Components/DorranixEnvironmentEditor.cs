@@ -79,9 +79,9 @@ namespace RaldaVio.Bridge.Editor.Components
 
                 // enumValueFlag is cast straight to AmbientMode, so the serialized values must
                 // match its members; a mode outside the three cases below shows no extra fields.
-                var prop = (Bridge.Components.AmbientMode)_ambientMode.enumValueFlag;
+                var ambientMode = (Bridge.Components.AmbientMode)_ambientMode.enumValueFlag;
 
-                switch (prop)
+                switch (ambientMode)
                 {
                     case Bridge.Components.AmbientMode.Skybox:
                         // Skybox mode exposes only the intensity; the single light colour is shown

@@ -163,11 +163,11 @@ namespace RaldaVio.Bridge.Editor.Components
 			}
 		}
 
-		private void OnScrollChange(float obj)
+		private void OnScrollChange(float value)
 		{
 			// if we dont have any more pages or its loading, we dont need to load anything
 			if (_itemsIsLoading || !_hasMorePages) return;
-			if (ScrollIsBottomed() < _loadThreshold) return;
+			if (GetScrollRatio() < _loadThreshold) return;
 			// This is reached only after a successful response has set _paginationData, because
 			// _hasMorePages stays false until then.
 			LoadData(_paginationData.PageNumber + 1);
@@ -317,7 +317,7 @@ namespace RaldaVio.Bridge.Editor.Components
 				: _searchInput.text;
 		}
 
-		private float ScrollIsBottomed()
+		private float GetScrollRatio()
 		{
 			if (_scrollView == null)
 				return 0f;
@@ -374,9 +374,9 @@ namespace RaldaVio.Bridge.Editor.Components
 				_onSelectedCallback = action;
 			}
 
-			public VisualElement AddToRoot(VisualTreeAsset temp)
+			public VisualElement AddToRoot(VisualTreeAsset template)
 			{
-				_root = temp.Instantiate();
+				_root = template.Instantiate();
 				if (_root == null) return null;
 				_root.RegisterCallback<PointerEnterEvent>(OnHoverIn);
 				_root.RegisterCallback<PointerLeaveEvent>(OnHoverOut);
@@ -402,8 +402,7 @@ namespace RaldaVio.Bridge.Editor.Components
 					ServicesEditor.GetUploadedItemPreview(_type, _previewId),
 					response =>
 					{
-						var result = (ResponseStatus)response;
-						switch (result)
+						switch ((ResponseStatus)response)
 						{
 							case ResponseStatus.SUCCESSFUL:
 								spinner.Stop();

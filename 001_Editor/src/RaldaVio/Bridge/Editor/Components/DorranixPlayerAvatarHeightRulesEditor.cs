@@ -29,7 +29,7 @@ namespace RaldaVio.Bridge.Editor.Components
                 // XR height is editable only while the area applies height, within 0.6 to 5; the
                 // stored value stays when hidden.
                 if (area.ApplyHeight)
-                    area.XRHeight = EditorGUILayout.Slider(aa.ý.ë(), area.XRHeight, 0.6f, 5f);
+                    area.XRHeight = EditorGUILayout.Slider(aa.ý.ë(), area.XRHeight, DorranixPlayerAvatarHeightRules.MIN_HEIGHT, DorranixPlayerAvatarHeightRules.MAX_HEIGHT);
 
                 areas[i] = area;
 
@@ -56,7 +56,7 @@ namespace RaldaVio.Bridge.Editor.Components
             if (_target.GlobalApplyHeight)
             {
                 _target.SetGlobalXRHeight(
-                    EditorGUILayout.Slider(aa.ý.И(), _target.GlobalXRHeight, 0.6f, 5f));
+                    EditorGUILayout.Slider(aa.ý.И(), _target.GlobalXRHeight, DorranixPlayerAvatarHeightRules.MIN_HEIGHT, DorranixPlayerAvatarHeightRules.MAX_HEIGHT));
             }
 
             GUILayout.Space(5);

@@ -84,9 +84,7 @@ namespace RaldaVio.Bridge.Editor.Components
         private void OnTipJarResponse(ResponseObject response)
         {
             // Statuses other than SUCCESSFUL and FAILED are ignored and leave the loading flag unchanged.
-            var request = (ResponseStatus)response;
-
-            switch (request)
+            switch ((ResponseStatus)response)
             {
                 case ResponseStatus.SUCCESSFUL:
                     // Success here chains to the info request, so loading stays set until that
@@ -109,9 +107,7 @@ namespace RaldaVio.Bridge.Editor.Components
             // status is ignored.
             _infoIsLoading = false;
 
-            var request = (ResponseStatus)response;
-
-            switch (request)
+            switch ((ResponseStatus)response)
             {
                 case ResponseStatus.SUCCESSFUL:
                     _tipJarUsage = response.LoadAs<TipJarUsage>();

@@ -9,7 +9,7 @@ namespace RaldaVio.Bridge.Editor.Components
 {
     public partial class DorranixWorldPortalEditor
     {
-        private const string IDENTIFIER_POSTFIX = "World ID";
+        private const string WORLD_ID_LABEL = "World ID";
 
         public override void OnInspectorGUI()
         {

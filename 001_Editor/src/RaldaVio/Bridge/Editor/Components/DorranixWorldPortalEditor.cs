@@ -1,4 +1,3 @@
-using System;
 using RaldaVio.Bridge.Components;
 using UnityEditor;
 using UnityEngine;
@@ -26,7 +25,7 @@ namespace RaldaVio.Bridge.Editor.Components
             if (_target.IsAreaTransitionEnabled)
             {
                 EditorGUILayout.HelpBox("Area transition is active; the areas below act as portal triggers.", MessageType.Info);
-                DrawAreasTable("Areas", _target.Areas, new Func<Area>(getDefaultArea));
+                DrawAreasTable("Areas", _target.Areas, getDefaultArea);
             }
 
             drawWorldPortalUi();
@@ -105,7 +104,7 @@ namespace RaldaVio.Bridge.Editor.Components
 
         private void drawGizmos()
         {
-            var position = ((Component) _target).transform.position;
+            var position = _target.transform.position;
             var color    = Handles.color;
             Handles.color = _portalColor;
             // Three discs on perpendicular axes outline a sphere of radius 0.65 around the portal.
@@ -121,7 +120,7 @@ namespace RaldaVio.Bridge.Editor.Components
             Handles.Label(position + Vector3.up * 0.95f, label);
         }
 
-        private Area getDefaultArea() { return new Area(((Component) _target).transform.position, _defaultAreaSize); }
+        private Area getDefaultArea() { return new Area(_target.transform.position, _defaultAreaSize); }
 
         public override void OnEnable()
         {
@@ -145,7 +144,7 @@ namespace RaldaVio.Bridge.Editor.Components
         private void drawWorldPreview()
         {
             DorranixGUICommon.BeginSection("World");
-            EditorGUILayout.LabelField(IDENTIFIER_POSTFIX, _target.WorldId.ToString());
+            EditorGUILayout.LabelField(WORLD_ID_LABEL, _target.WorldId.ToString());
             EditorGUILayout.Space(5);
             EditorGUILayout.LabelField("World Name",       string.IsNullOrEmpty(_target.WorldName) ? "Missing Name" : _target.WorldName);
 
