@@ -15,7 +15,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 5 jobs 4 and 5 and the network error paths, against the server stand-in.
+/// The item addresses, the coin requests and the network error paths, against the server stand-in.
 /// </summary>
 [Collection("PlatformServer")]
 public class ServerJobsTests : IDisposable

@@ -10,7 +10,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 5 job 6: the tip jar inspector checks the scene's config, the components and the server's
+/// The tip jar inspector checks the scene's config, the components and the server's
 /// tip-jar usage. In the data, world 12 may hold 2 tip jars, world 13 none, world 99 isn't listed.
 /// </summary>
 [Collection("PlatformServer")]

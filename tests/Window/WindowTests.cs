@@ -13,7 +13,7 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// Issue 5 jobs 1-3 and the world portal's areas and gizmo, against the server stand-in.
+/// The item selection window, the inventory and world portal inspectors that use it, and the portal's areas, against the server stand-in.
 /// </summary>
 public class WindowTests : IDisposable
 {

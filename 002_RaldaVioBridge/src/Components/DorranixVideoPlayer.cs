@@ -102,14 +102,12 @@ namespace RaldaVio.Bridge.Components
 
 		public bool IsBuffering()
 		{
-			bool isBuffering = _videoPlayer?.IsBuffering() ?? false;
-			return isBuffering;
+			return _videoPlayer?.IsBuffering() ?? false;
 		}
 
 		public string MediaPath()
 		{
-			string mediaPath = _videoPlayer?.MediaPath() ?? string.Empty;
-			return mediaPath;
+			return _videoPlayer?.MediaPath() ?? string.Empty;
 		}
 
 		/// <summary>
@@ -128,14 +126,12 @@ namespace RaldaVio.Bridge.Components
 
 		public bool IsMuted()
 		{
-			bool isMuted = _videoPlayer?.IsMuted() ?? false;
-			return isMuted;
+			return _videoPlayer?.IsMuted() ?? false;
 		}
 
 		public float GetVolume()
 		{
-			float volume = _videoPlayer?.GetVolume() ?? 0f;
-			return volume;
+			return _videoPlayer?.GetVolume() ?? 0f;
 		}
 
 		public void SetLooping(bool looping)
@@ -145,13 +141,11 @@ namespace RaldaVio.Bridge.Components
 
 		public bool IsLooping()
 		{
-			bool isLooping = _videoPlayer?.IsLooping() ?? false;
-			return isLooping;
+			return _videoPlayer?.IsLooping() ?? false;
 		}
 
 		public bool CanPlay() {
-			bool canPlay = _videoPlayer?.CanPlay() ?? false;
-			return canPlay;
+			return _videoPlayer?.CanPlay() ?? false;
 		}
 
 		public void WaitUntilPrepareAndPlay()
@@ -176,8 +170,7 @@ namespace RaldaVio.Bridge.Components
 
 		public bool IsPlaying()
 		{
-			bool isPlaying = _videoPlayer?.IsPlaying() ?? false;
-			return isPlaying;
+			return _videoPlayer?.IsPlaying() ?? false;
 		}
 
 		public void Pause()
@@ -189,8 +182,7 @@ namespace RaldaVio.Bridge.Components
 		{
 			// With no player this reports paused while IsPlaying reports false, so the two answers
 			// agree.
-			bool isPaused = _videoPlayer?.IsPaused() ?? true;
-			return isPaused;
+			return _videoPlayer?.IsPaused() ?? true;
 		}
 
 		public void Stop()
@@ -201,14 +193,12 @@ namespace RaldaVio.Bridge.Components
 		public bool IsFinished()
 		{
 			// With no player this counts as finished rather than still playing.
-			bool isFinished = _videoPlayer?.IsFinished() ?? true;
-			return isFinished;
+			return _videoPlayer?.IsFinished() ?? true;
 		}
 
 		public bool IsSeeking()
 		{
-			bool isSeeking = _videoPlayer?.IsSeeking() ?? false;
-			return isSeeking;
+			return _videoPlayer?.IsSeeking() ?? false;
 		}
 
 		public void Seek(double time)
@@ -223,14 +213,12 @@ namespace RaldaVio.Bridge.Components
 
 		public double GetCurrentTime()
 		{
-			double currentTime = _videoPlayer?.GetCurrentTime() ?? 0d;
-			return currentTime;
+			return _videoPlayer?.GetCurrentTime() ?? 0d;
 		}
 
 		public double GetDuration()
 		{
-			double duration = _videoPlayer?.GetDuration() ?? 0d;
-			return duration;
+			return _videoPlayer?.GetDuration() ?? 0d;
 		}
 
 		public void CloseMedia()
@@ -241,8 +229,7 @@ namespace RaldaVio.Bridge.Components
 		public Texture GetTexture()
 		{
 			// Returns null when there is no player, so callers must handle a missing texture.
-			Texture texture = _videoPlayer?.GetTexture();
-			return texture;
+			return _videoPlayer?.GetTexture();
 		}
 
 		public void SetProgress(float progress)
@@ -266,32 +253,27 @@ namespace RaldaVio.Bridge.Components
 		/// </summary>
 		public bool IsHost()
 		{
-			bool isHost = _videoPlayer?.IsHost() ?? false;
-			return isHost;
+			return _videoPlayer?.IsHost() ?? false;
 		}
 
 		public bool IsLive()
 		{
-			bool isLive = _videoPlayer?.IsLive() ?? false;
-			return isLive;
+			return _videoPlayer?.IsLive() ?? false;
 		}
 
 		public string GetHostName()
 		{
-			string hostName = _videoPlayer?.GetHostName() ?? string.Empty;
-			return hostName;
+			return _videoPlayer?.GetHostName() ?? string.Empty;
 		}
 
 		public bool CanTakeControl()
 		{
-			bool canTakeControl = _videoPlayer?.CanTakeControl() ?? false;
-			return canTakeControl;
+			return _videoPlayer?.CanTakeControl() ?? false;
 		}
 
 		public bool IsProgressChanging()
 		{
-			bool isProgressChanging = _videoPlayer?.IsProgressChanging() ?? false;
-			return isProgressChanging;
+			return _videoPlayer?.IsProgressChanging() ?? false;
 		}
 	}
 }
