@@ -13,7 +13,8 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// The item selection window, the inventory and world portal inspectors that use it, and the portal's areas, against the server stand-in.
+/// The item selection window, the inventory and world portal inspectors that use it, and the
+/// portal's areas, against the server stand-in.
 /// </summary>
 public class WindowTests : IDisposable
 {
