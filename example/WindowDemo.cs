@@ -36,7 +36,7 @@ public static class WindowDemo
     /// <summary>The Unity project folder of the editor code, next to this file's folder.</summary>
     public static string EditorProjectPath([CallerFilePath] string file = "")
     {
-        return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(file)), "001_Editor");
+        return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(file)), "RaldaVioEditor");
     }
 
     private static void ItemWindow()

@@ -24,7 +24,7 @@ public class WindowTests : IDisposable
     {
         PlatformServer.Start();
         DataController.Token = "test-token";
-        AssetDatabase.ProjectPath = Path.Combine(RepoPath(), "001_Editor");
+        AssetDatabase.ProjectPath = Path.Combine(RepoPath(), "RaldaVioEditor");
         Application.logMessageReceived += OnLog;
     }
 
