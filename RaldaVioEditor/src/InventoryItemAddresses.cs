@@ -5,32 +5,32 @@ using RaldaVio.SDK.Managers;
 internal class InventoryItemAddresses
 {
     /// <summary>
-    /// Builds a paged items address in this order: base address, category path, a query filled from
-    /// id, count and position, then an optional description. A category other than Custom or Minted
-    /// adds no path, so the query follows the base address directly.
+    /// Builds a paged items address in this order: base address, item type path, a query filled from
+    /// category id, count and page number, then an optional description. An item type other than
+    /// Custom or Minted adds no path, so the query follows the base address directly.
     /// </summary>
-    public static string GetItemsAddress(DorranixInventoryItemType aCategory,
-                            int aId,
+    public static string GetItemsAddress(DorranixInventoryItemType aItemType,
+                            int aCategoryId,
                             int aCount,
-                            int aPosition,
+                            int aPageNumber,
                             string aDescription)
     {
         // The base address is read on every call, so the result follows the current
         // test/production server setting.
         string caFinalMetaDataPath = BaseImportAddress;
 
-        if (aCategory == DorranixInventoryItemType.Custom)
+        if (aItemType == DorranixInventoryItemType.Custom)
         {
             caFinalMetaDataPath += GetCustomItems;
         }
-        else if (aCategory == DorranixInventoryItemType.Minted)
+        else if (aItemType == DorranixInventoryItemType.Minted)
         {
             caFinalMetaDataPath += GetMintedItems;
         }
 
-        // The format receives id, count and position as {0}, {1} and {2}. A format that uses any
-        // higher index throws FormatException.
-        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat1(), aId, aCount, aPosition);
+        // The format receives category id, count and page number as {0}, {1} and {2}. A format that
+        // uses any higher index throws FormatException.
+        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat1(), aCategoryId, aCount, aPageNumber);
 
         // A null or empty description adds nothing. Any other value is appended exactly as given.
         if (!string.IsNullOrEmpty(aDescription))
@@ -44,24 +44,24 @@ internal class InventoryItemAddresses
     /// <summary>
     /// Same steps as GetItemsAddress, using the second query format and description parameter.
     /// </summary>
-    public static string GetItemsAddress2(DorranixInventoryItemType aCategory,
-                            int aId,
+    public static string GetItemsAddress2(DorranixInventoryItemType aItemType,
+                            int aCategoryId,
                             int aCount,
-                            int aPosition,
+                            int aPageNumber,
                             string aDescription)
     {
         string caFinalMetaDataPath = BaseImportAddress;
 
-        if (aCategory == DorranixInventoryItemType.Custom)
+        if (aItemType == DorranixInventoryItemType.Custom)
         {
             caFinalMetaDataPath += GetCustomItems;
         }
-        else if (aCategory == DorranixInventoryItemType.Minted)
+        else if (aItemType == DorranixInventoryItemType.Minted)
         {
             caFinalMetaDataPath += GetMintedItems;
         }
 
-        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat2(), aId, aCount, aPosition);
+        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat2(), aCategoryId, aCount, aPageNumber);
 
         if (!string.IsNullOrEmpty(aDescription))
         {
@@ -71,24 +71,24 @@ internal class InventoryItemAddresses
         return caFinalMetaDataPath;
     }
 
-    public static string GetItemsAddress3(DorranixInventoryItemType aCategory,
-                            int aId,
+    public static string GetItemsAddress3(DorranixInventoryItemType aItemType,
+                            int aCategoryId,
                             int aCount,
-                            int aPosition,
+                            int aPageNumber,
                             string aDescription)
     {
         string caFinalMetaDataPath = BaseImportAddress;
 
-        if (aCategory == DorranixInventoryItemType.Custom)
+        if (aItemType == DorranixInventoryItemType.Custom)
         {
             caFinalMetaDataPath += GetCustomItems;
         }
-        else if (aCategory == DorranixInventoryItemType.Minted)
+        else if (aItemType == DorranixInventoryItemType.Minted)
         {
             caFinalMetaDataPath += GetMintedItems;
         }
 
-        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat3(), aId, aCount, aPosition);
+        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat3(), aCategoryId, aCount, aPageNumber);
 
         if (!string.IsNullOrEmpty(aDescription))
         {
@@ -102,15 +102,15 @@ internal class InventoryItemAddresses
     /// The item name goes straight after the category path. A null name adds no text, because
     /// string concatenation treats null as empty.
     /// </summary>
-    public static string GetItemAddressByName(DorranixInventoryItemType aCategory, string aItemName)
+    public static string GetItemAddressByName(DorranixInventoryItemType aItemType, string aItemName)
     {
         string caFinalMetaDataPath = BaseImportAddress;
 
-        if (aCategory == DorranixInventoryItemType.Custom)
+        if (aItemType == DorranixInventoryItemType.Custom)
         {
             caFinalMetaDataPath += GetCustomName;
         }
-        else if (aCategory == DorranixInventoryItemType.Minted)
+        else if (aItemType == DorranixInventoryItemType.Minted)
         {
             caFinalMetaDataPath += GetMintedName;
         }
@@ -124,14 +124,14 @@ internal class InventoryItemAddresses
     /// Preview addresses are full format strings with the item name at {0}. They are not prefixed
     /// with BaseImportAddress. Unknown categories return an empty string, not null.
     /// </summary>
-    public static string GetPreviewAddress(DorranixInventoryItemType aCategory, string aItemName)
+    public static string GetPreviewAddress(DorranixInventoryItemType aItemType, string aItemName)
     {
-        if (aCategory == DorranixInventoryItemType.Custom)
+        if (aItemType == DorranixInventoryItemType.Custom)
         {
             return string.Format(GetCustomPreview, aItemName);
         }
 
-        if (aCategory == DorranixInventoryItemType.Minted)
+        if (aItemType == DorranixInventoryItemType.Minted)
         {
             return string.Format(GetMintedPreview, aItemName);
         }
@@ -213,20 +213,20 @@ internal class InventoryItemAddresses
     /// <summary>
     /// Same steps as GetItemsAddress, using the fourth query format and description parameter.
     /// </summary>
-    public static string GetItemsAddress4(DorranixInventoryItemType aCategory, int aId, int aCount, int aPosition, string aDescription)
+    public static string GetItemsAddress4(DorranixInventoryItemType aItemType, int aCategoryId, int aCount, int aPageNumber, string aDescription)
     {
         string caFinalMetaDataPath = BaseImportAddress;
 
-        if (aCategory == DorranixInventoryItemType.Custom)
+        if (aItemType == DorranixInventoryItemType.Custom)
         {
             caFinalMetaDataPath += GetCustomItems;
         }
-        else if (aCategory == DorranixInventoryItemType.Minted)
+        else if (aItemType == DorranixInventoryItemType.Minted)
         {
             caFinalMetaDataPath += GetMintedItems;
         }
 
-        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat4(), aId, aCount, aPosition);
+        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat4(), aCategoryId, aCount, aPageNumber);
 
         if (!string.IsNullOrEmpty(aDescription))
         {
@@ -239,20 +239,20 @@ internal class InventoryItemAddresses
     /// <summary>
     /// Same steps as GetItemsAddress, using the fifth query format and description parameter.
     /// </summary>
-    public static string GetItemsAddress5(DorranixInventoryItemType aCategory, int aId, int aCount, int aPosition, string aDescription)
+    public static string GetItemsAddress5(DorranixInventoryItemType aItemType, int aCategoryId, int aCount, int aPageNumber, string aDescription)
     {
         string caFinalMetaDataPath = BaseImportAddress;
 
-        if (aCategory == DorranixInventoryItemType.Custom)
+        if (aItemType == DorranixInventoryItemType.Custom)
         {
             caFinalMetaDataPath += GetCustomItems;
         }
-        else if (aCategory == DorranixInventoryItemType.Minted)
+        else if (aItemType == DorranixInventoryItemType.Minted)
         {
             caFinalMetaDataPath += GetMintedItems;
         }
 
-        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat5(), aId, aCount, aPosition);
+        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat5(), aCategoryId, aCount, aPageNumber);
 
         if (!string.IsNullOrEmpty(aDescription))
         {
@@ -262,14 +262,14 @@ internal class InventoryItemAddresses
         return caFinalMetaDataPath;
     }
 
-    public static string GetPreviewAddressAlt(DorranixInventoryItemType aCategory, string aItemName)
+    public static string GetPreviewAddressAlt(DorranixInventoryItemType aItemType, string aItemName)
     {
-        if (aCategory == DorranixInventoryItemType.Custom)
+        if (aItemType == DorranixInventoryItemType.Custom)
         {
             return string.Format(GetCustomPreview, aItemName);
         }
 
-        if (aCategory == DorranixInventoryItemType.Minted)
+        if (aItemType == DorranixInventoryItemType.Minted)
         {
             return string.Format(GetMintedPreview, aItemName);
         }

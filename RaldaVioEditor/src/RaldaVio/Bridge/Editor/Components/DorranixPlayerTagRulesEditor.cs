@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 namespace RaldaVio.Bridge.Editor.Components
 {
     [CustomEditor(typeof(DorranixPlayerTagRules))]
-    public class DorranixPlayerPlayerTagRulesEditor : DorranixPlayerRulesEditorBase<DorranixPlayerTagRules>
+    public class DorranixPlayerTagRulesEditor : DorranixPlayerRulesEditorBase<DorranixPlayerTagRules>
     {
         public override void OnInspectorGUI()
         {
