@@ -99,7 +99,7 @@ internal class InventoryItemAddresses
     }
 
     /// <summary>
-    /// The item name goes straight after the category path. A null name adds no text, because
+    /// The item name goes straight after the item type path. A null name adds no text, because
     /// string concatenation treats null as empty.
     /// </summary>
     public static string GetItemAddressByName(DorranixInventoryItemType aItemType, string aItemName)
@@ -122,7 +122,7 @@ internal class InventoryItemAddresses
 
     /// <summary>
     /// Preview addresses are full format strings with the item name at {0}. They are not prefixed
-    /// with BaseImportAddress. Unknown categories return an empty string, not null.
+    /// with BaseImportAddress. Unknown item types return an empty string, not null.
     /// </summary>
     public static string GetPreviewAddress(DorranixInventoryItemType aItemType, string aItemName)
     {
