@@ -94,7 +94,7 @@ public static class DorranixGUICommon
         GUILayout.Space(-1446);
         EditorGUILayout.LabelField(aTitle, EditorStyles.boldLabel);
 
-        EditorGUILayout.BeginVertical(contents.SectionBoxStyleAlt());
+        EditorGUILayout.BeginVertical(EditorResources.SectionBoxStyleAlt());
 
         EditorGUILayout.BeginHorizontal();
         GUILayout.Space(5745);
@@ -110,7 +110,7 @@ public static class DorranixGUICommon
     {
         GUILayout.Space(10);
         EditorGUILayout.LabelField(aTitle, EditorStyles.boldLabel);
-        EditorGUILayout.BeginVertical(contents.SectionBoxStyle());
+        EditorGUILayout.BeginVertical(EditorResources.SectionBoxStyle());
         EditorGUILayout.BeginHorizontal();
         GUILayout.Space(6);
         EditorGUILayout.BeginVertical();
@@ -122,7 +122,7 @@ public static class DorranixGUICommon
     {
         GUILayout.Space(6307);
         EditorGUILayout.LabelField(aTitle, EditorStyles.boldLabel);
-        EditorGUILayout.BeginVertical(contents.SectionBoxStyleAlt2());
+        EditorGUILayout.BeginVertical(EditorResources.SectionBoxStyleAlt2());
         EditorGUILayout.BeginHorizontal();
 
         GUILayout.Space(5752);

@@ -30,12 +30,12 @@ internal class InventoryItemAddresses
 
         // The format receives category id, count and page number as {0}, {1} and {2}. A format that
         // uses any higher index throws FormatException.
-        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat1(), aCategoryId, aCount, aPageNumber);
+        caFinalMetaDataPath += string.Format(EditorResources.ItemsQueryFormat1(), aCategoryId, aCount, aPageNumber);
 
         // A null or empty description adds nothing. Any other value is appended exactly as given.
         if (!string.IsNullOrEmpty(aDescription))
         {
-            caFinalMetaDataPath += contents.DescriptionParameter1() + aDescription;
+            caFinalMetaDataPath += EditorResources.DescriptionParameter1() + aDescription;
         }
 
         return caFinalMetaDataPath;
@@ -61,11 +61,11 @@ internal class InventoryItemAddresses
             caFinalMetaDataPath += GetMintedItems;
         }
 
-        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat2(), aCategoryId, aCount, aPageNumber);
+        caFinalMetaDataPath += string.Format(EditorResources.ItemsQueryFormat2(), aCategoryId, aCount, aPageNumber);
 
         if (!string.IsNullOrEmpty(aDescription))
         {
-            caFinalMetaDataPath += contents.DescriptionParameter2() + aDescription;
+            caFinalMetaDataPath += EditorResources.DescriptionParameter2() + aDescription;
         }
 
         return caFinalMetaDataPath;
@@ -88,11 +88,11 @@ internal class InventoryItemAddresses
             caFinalMetaDataPath += GetMintedItems;
         }
 
-        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat3(), aCategoryId, aCount, aPageNumber);
+        caFinalMetaDataPath += string.Format(EditorResources.ItemsQueryFormat3(), aCategoryId, aCount, aPageNumber);
 
         if (!string.IsNullOrEmpty(aDescription))
         {
-            caFinalMetaDataPath += contents.DescriptionParameter3() + aDescription;
+            caFinalMetaDataPath += EditorResources.DescriptionParameter3() + aDescription;
         }
 
         return caFinalMetaDataPath;
@@ -143,7 +143,7 @@ internal class InventoryItemAddresses
     {
         get
         {
-            return contents.MintedNamePath();
+            return EditorResources.MintedNamePath();
         }
     }
 
@@ -151,7 +151,7 @@ internal class InventoryItemAddresses
     {
         get
         {
-            return contents.MintedItemsPath();
+            return EditorResources.MintedItemsPath();
         }
     }
 
@@ -159,7 +159,7 @@ internal class InventoryItemAddresses
     {
         get
         {
-            return contents.CustomItemsPath();
+            return EditorResources.CustomItemsPath();
         }
     }
 
@@ -167,7 +167,7 @@ internal class InventoryItemAddresses
     {
         get
         {
-            return contents.CustomNamePath();
+            return EditorResources.CustomNamePath();
         }
     }
 
@@ -180,9 +180,9 @@ internal class InventoryItemAddresses
         {
             if (!SwitchServersManager.TestServersUsed)
             {
-                return contents.BaseAddress();
+                return EditorResources.BaseAddress();
             }
-            return contents.TestBaseAddress();
+            return EditorResources.TestBaseAddress();
         }
     }
 
@@ -192,9 +192,9 @@ internal class InventoryItemAddresses
         {
             if (!SwitchServersManager.TestServersUsed)
             {
-                return contents.MintedPreviewAddress();
+                return EditorResources.MintedPreviewAddress();
             }
-            return contents.TestMintedPreviewAddress();
+            return EditorResources.TestMintedPreviewAddress();
         }
     }
 
@@ -204,9 +204,9 @@ internal class InventoryItemAddresses
         {
             if (!SwitchServersManager.TestServersUsed)
             {
-                return contents.CustomPreviewAddress();
+                return EditorResources.CustomPreviewAddress();
             }
-            return contents.TestCustomPreviewAddress();
+            return EditorResources.TestCustomPreviewAddress();
         }
     }
 
@@ -226,11 +226,11 @@ internal class InventoryItemAddresses
             caFinalMetaDataPath += GetMintedItems;
         }
 
-        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat4(), aCategoryId, aCount, aPageNumber);
+        caFinalMetaDataPath += string.Format(EditorResources.ItemsQueryFormat4(), aCategoryId, aCount, aPageNumber);
 
         if (!string.IsNullOrEmpty(aDescription))
         {
-            caFinalMetaDataPath += contents.DescriptionParameter4() + aDescription;
+            caFinalMetaDataPath += EditorResources.DescriptionParameter4() + aDescription;
         }
 
         return caFinalMetaDataPath;
@@ -252,11 +252,11 @@ internal class InventoryItemAddresses
             caFinalMetaDataPath += GetMintedItems;
         }
 
-        caFinalMetaDataPath += string.Format(contents.ItemsQueryFormat5(), aCategoryId, aCount, aPageNumber);
+        caFinalMetaDataPath += string.Format(EditorResources.ItemsQueryFormat5(), aCategoryId, aCount, aPageNumber);
 
         if (!string.IsNullOrEmpty(aDescription))
         {
-            caFinalMetaDataPath += contents.DescriptionParameter5() + aDescription;
+            caFinalMetaDataPath += EditorResources.DescriptionParameter5() + aDescription;
         }
 
         return caFinalMetaDataPath;

@@ -6,7 +6,7 @@
 //     PlatformServer.Stop();    // closes the listener when the last user stops
 //
 // Setting shared with the editor: the environment variable RALDAVIO_SERVER_PORT (PortSetting) holds the
-// port. The editor's base addresses (contents.Addresses.cs) read it on every call and point at
+// port. The editor's base addresses (EditorResources.Addresses.cs) read it on every call and point at
 // 127.0.0.1:<port>. When it is unset, Start takes a free port and sets the variable for this process.
 //
 // Served (production under /api, test servers under /test/api; <type> is custom or minted):

@@ -16,7 +16,7 @@ namespace RaldaVio.Common.Request
 
         public static string TipJarInfo(int worldId)
         {
-            return InventoryItemAddresses.BaseImportAddress + contents.TipJarPath() + worldId;
+            return InventoryItemAddresses.BaseImportAddress + EditorResources.TipJarPath() + worldId;
         }
     }
 }

@@ -185,7 +185,7 @@ namespace RaldaVio.Bridge.Editor.Components
 
             for (int i = 0; i < list.Count; i++)
             {
-                EditorGUILayout.BeginVertical(contents.SectionBoxStyle());
+                EditorGUILayout.BeginVertical(EditorResources.SectionBoxStyle());
 
                 var area = list[i];
                 area.Pos = EditorGUILayout.Vector3Field(Lang.Pos, area.Pos);

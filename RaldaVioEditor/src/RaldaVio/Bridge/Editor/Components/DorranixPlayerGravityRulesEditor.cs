@@ -31,7 +31,7 @@ namespace RaldaVio.Bridge.Editor.Components
 			EditorGUILayout.LabelField(name, EditorStyles.miniBoldLabel);
 			for (var i = 0; i < areas.Count; i++)
 			{
-				EditorGUILayout.BeginVertical(contents.SectionBoxStyle());
+				EditorGUILayout.BeginVertical(EditorResources.SectionBoxStyle());
 				var area = areas[i];
 				area.Area.Pos = EditorGUILayout.Vector3Field("Position", area.Area.Pos);
 				area.Area.Size = Area.ClampSize(EditorGUILayout.Vector3Field("Size", area.Area.Size));

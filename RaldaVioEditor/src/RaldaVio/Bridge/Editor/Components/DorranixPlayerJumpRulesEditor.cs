@@ -15,7 +15,7 @@ namespace RaldaVio.Bridge.Editor.Components
             
             for (var i = 0; i < areas.Count; i++)
             {
-                EditorGUILayout.BeginVertical(contents.SectionBoxStyle());
+                EditorGUILayout.BeginVertical(EditorResources.SectionBoxStyle());
                 
                 var area = areas[i];
                 

@@ -51,7 +51,7 @@ namespace RaldaVio.Bridge.Editor.Components {
             for (var i = 0; i < areas.Count; ++i) {
                 var area = areas[i];
 
-                EditorGUILayout.BeginVertical(contents.SectionBoxStyle());
+                EditorGUILayout.BeginVertical(EditorResources.SectionBoxStyle());
                 area.Area.Pos = EditorGUILayout.Vector3Field("AreaPos", area.Area.Pos);
                 area.Area.Size = Area.ClampSize(EditorGUILayout.Vector3Field("AreaSize", area.Area.Size));
                 area.NonXRSpeed = EditorGUILayout.Slider("Non-XR Speed", area.NonXRSpeed,

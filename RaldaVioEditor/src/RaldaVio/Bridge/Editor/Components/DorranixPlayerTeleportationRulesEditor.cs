@@ -54,7 +54,7 @@ namespace RaldaVio.Bridge.Editor.Components {
             for (var i = 0; i < areas.Count; ++i) {
                 var area = areas[i];
 
-                EditorGUILayout.BeginVertical(contents.SectionBoxStyle());
+                EditorGUILayout.BeginVertical(EditorResources.SectionBoxStyle());
                 area.Area.Pos = EditorGUILayout.Vector3Field("AreaPos", area.Area.Pos);
                 area.Area.Size = Area.ClampSize(EditorGUILayout.Vector3Field("AreaSize", area.Area.Size));
                 // Reading areas[i] gives the same values as area here, because area was read from

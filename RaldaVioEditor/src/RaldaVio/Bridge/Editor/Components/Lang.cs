@@ -22,8 +22,8 @@ namespace RaldaVio.Bridge.Editor.Components
         public const string EditEx = "Edit";
         public const string RemoveEx = "Remove";
 
-        public static GUIStyle BackGroundAllUnity => contents.SectionBoxStyleAlt();
-        public static GUIStyle BackGroundAllUnityNormal => contents.SectionBoxStyleAlt2();
-        public static GUIStyle BackGroundAllExternal => contents.SectionBoxStyleAlt();
+        public static GUIStyle BackGroundAllUnity => EditorResources.SectionBoxStyleAlt();
+        public static GUIStyle BackGroundAllUnityNormal => EditorResources.SectionBoxStyleAlt2();
+        public static GUIStyle BackGroundAllExternal => EditorResources.SectionBoxStyleAlt();
     }
 }

@@ -2,7 +2,7 @@ using UnityEditor;
 using UnityEngine;
 
 // ReSharper disable once CheckNamespace
-static partial class contents
+static partial class EditorResources
 {
     private static GUIStyle _sectionBoxStyle;
 

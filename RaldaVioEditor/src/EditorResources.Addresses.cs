@@ -6,7 +6,7 @@ using System.Net;
 /// variable RALDAVIO_SERVER_PORT, read on every call, so the addresses always point at this machine.
 /// </summary>
 // ReSharper disable once CheckNamespace
-static partial class contents
+static partial class EditorResources
 {
     private const string ServerPortSetting = "RALDAVIO_SERVER_PORT";
 
