@@ -6,7 +6,7 @@ using UnityEditor;
 using UnityEngine;
 
 [CustomPropertyDrawer(typeof(DorranixRenderTarget))]
-public class DorranixRenderTargetEditor : PropertyDrawer
+public class DorranixRenderTargetDrawer : PropertyDrawer
 {
 	public override void OnGUI(Rect position, SerializedProperty property, GUIContent label)
 	{
