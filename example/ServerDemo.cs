@@ -12,7 +12,7 @@ using UnityEditor;
 using UnityEngine;
 
 /// <summary>
-/// Runs the editor's server jobs against the platform-server stand-in: item addresses, coin requests
+/// Runs the editor's server requests against the platform-server stand-in: item addresses, coin requests
 /// and the tip jar inspector.
 /// </summary>
 public static class ServerDemo

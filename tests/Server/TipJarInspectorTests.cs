@@ -51,7 +51,7 @@ public class TipJarInspectorTests : IDisposable
     private string Inspect(DorranixTipJar tipJar)
     {
         _editor ??= (DorranixTipJarEditor)UnityEditor.Editor.CreateEditor(tipJar);
-        ServerJobsTests.Tick();
+        ServerRequestsTests.Tick();
         EditorLog.Clear();
         _editor.OnInspectorGUI();
         return EditorLog.Text;
@@ -61,7 +61,7 @@ public class TipJarInspectorTests : IDisposable
     {
         EditorInput.Click("Refresh");
         _editor.OnInspectorGUI();
-        ServerJobsTests.Tick();
+        ServerRequestsTests.Tick();
         EditorLog.Clear();
         _editor.OnInspectorGUI();
         return EditorLog.Text;

@@ -18,11 +18,11 @@ using Xunit;
 /// The item addresses, the coin requests and the network error paths, against the server stand-in.
 /// </summary>
 [Collection("PlatformServer")]
-public class ServerJobsTests : IDisposable
+public class ServerRequestsTests : IDisposable
 {
     private readonly List<string> _logs = new List<string>();
 
-    public ServerJobsTests()
+    public ServerRequestsTests()
     {
         PlatformServer.Start();
         DataController.Token = "test-token";
