@@ -93,7 +93,7 @@ namespace RaldaVio.Bridge.Components
 
         public void SetGlobalNonXRSpeed(float nonXRSpeed) => _globalNonXRSpeed = ClampValue(nonXRSpeed);
         public void SetGlobalLocomotionSpeed(float locomotionSpeed) => _globalLocomotionSpeed = ClampValue(locomotionSpeed);
-        public void SetGlobalNonXRSprintSpeed(float nonXRRunSpeed) => _globalNonXRSprintSpeed = ClampValue(nonXRRunSpeed);
+        public void SetGlobalNonXRSprintSpeed(float nonXRSprintSpeed) => _globalNonXRSprintSpeed = ClampValue(nonXRSprintSpeed);
 
         public void AddArea(Vector3 pos, Vector3 size, float nonXRSpeed, float locomotionSpeed, float nonXRSprintSpeed)
         {
